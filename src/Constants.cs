@@ -16,7 +16,8 @@ public class Constants
 		GAMEPLAY,
 		LEVELFAILCOMPLETE,
 		ONETIMEOFFER,
-		CASHCOINPANEL
+		CASHCOINPANEL,
+		NULL
 	}
 	
 	//Bullet Pattern

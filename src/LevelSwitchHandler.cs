@@ -26,6 +26,7 @@ public class LevelSwitchHandler : MonoBehaviour {
     }
 	// Use this for initialization
 	void Start () {
+		startMovement();
 	}
 
     /// <summary>

@@ -25,6 +25,12 @@ public class MainMenu : MonoBehaviour
 		uiCamera.SetActive (true);
 		GA.API.Design.NewEvent("SplashStart:LoadingStart:LoadingEnd");
 		Constants.Current_Scene = Constants.Android_Scene.MENU;
+		if (!AdManager.Islaunched) {
+			AdManager.Islaunched = true;
+			AdManager.loadBanner ();
+			AdManager.RequestAdMobInterstitial ();
+			AdManager.initTapJoy ();
+		}
 		AdManager.showAdmob ();
 		AdManager.ShowPHContent (AdManager.PH_MAINMENU);
 		BootomBar.MoveToPostion (0, false, 1f);

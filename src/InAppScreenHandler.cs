@@ -1,0 +1,51 @@
+using UnityEngine;
+
+/// <summary>
+/// The cash/gems panel: a coins tab and a cash tab, each with a row of pack buttons. A pack button
+/// sends OnPackPressed with its index into the open tab's packs.
+/// </summary>
+public class InAppScreenHandler : MonoBehaviour
+{
+	public GameObject coinsTab;
+	public GameObject cashTab;
+
+	private bool isCashOpen;
+
+	void OnEnable()
+	{
+		showTab(Constants.CashSelected);
+	}
+
+	public void OnBuyCoinClicked()
+	{
+		Constants.CashSelected = false;
+		showTab(false);
+	}
+
+	public void OnBuyCashClicked()
+	{
+		Constants.CashSelected = true;
+		showTab(true);
+	}
+
+	/// <summary>
+	/// Buys pack index (0 is the smallest) of the open tab.
+	/// </summary>
+	public void OnPackPressed(int index)
+	{
+		string[] ids = isCashOpen ? InAppHandler.CashInAppIDArray : InAppHandler.CoinsInAppIDArray;
+		if (index < 0 || index >= ids.Length)
+		{
+			Debug.LogWarning("No pack " + index);
+			return;
+		}
+		InAppHandler.showCustomInApp(ids[index]);
+	}
+
+	void showTab(bool cash)
+	{
+		isCashOpen = cash;
+		coinsTab.SetActive(!cash);
+		cashTab.SetActive(cash);
+	}
+}
