@@ -91,7 +91,7 @@ public class TopBarScript : MonoBehaviour {
             return;
         btnBack.gameObject.SetActive(true);
         // Saves the scene the panel was opened from; the back button returns there.
-        Constants.beforePlusScene = Constants.Current_Scene;
+        Constants.prevScene = Constants.Current_Scene;
         Constants.Current_Scene = Constants.Android_Scene.CASHCOINPANEL;
         SingeltonBase <GAManager>.Instance.LogDesignEvent("IAPStore");
         Debug.Log(Constants.Current_Scene);
