@@ -97,6 +97,8 @@ namespace Example
             Fill(top, "MainMenu", "levelComplete");
             top.txtCashCount.text = "0";
             top.txtGemCount.text = "0";
+            top.energyBar.SetActive(true);
+            top.xpBar.SetActive(true);
 
             // The store's buttons, which its tutorial turns on and off one by one.
             Transform s = storeGo.transform;
