@@ -212,7 +212,7 @@ public class TopBarScript : MonoBehaviour {
         }
         else if (currentcash + 150000 > ReqCash)
         {
-            InAppHandler.Purchase_Coins3();
+            InAppHandler.Purchase_Cash3();
             Constants.EventStringStore = Constants.EventStringStore + "Cash" + 150000.ToString() + ":";
         }
         else if (currentcash + 300000 > ReqCash)
