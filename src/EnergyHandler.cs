@@ -26,6 +26,7 @@ public class EnergyHandler : MonoBehaviour
     void Awake()
     {
         Instance = this;
+        previousRealTime = Time.realtimeSinceStartup;
         // Running the resume path on Awake credits the time spent while the app was closed.
         OnApplicationPause(false);
     }
@@ -56,13 +57,13 @@ public class EnergyHandler : MonoBehaviour
         {
             readStartingTime();
             setStartingEnergy();
+            saveTime();
 
         }
     }
 
     void Update()
     {
-        // The first frame's delta is measured from 0, not from the moment this object started.
         dtEstimated = Time.realtimeSinceStartup - previousRealTime;
         previousRealTime = Time.realtimeSinceStartup;
         currentEnergy += dtEstimated / MAX_SEC_TO_REFILL_ENERGY * MAX_ENERGY;
