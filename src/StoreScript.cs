@@ -230,7 +230,7 @@ public class StoreScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// From the menu, Back closes the store. From a level, Back acts as Play and needs energy. It
+	/// From the menu, Back closes the store and shows the menu. From a level, Back acts as Play and needs energy. It
 	/// doesn't start a second energy tween while one is still running.
 	/// </summary>
 	public void OnBack()
@@ -238,6 +238,7 @@ public class StoreScript : MonoBehaviour
 		if (Constants.StoreFromMenu)
 		{
 			base.gameObject.SetActive(false);
+			this.menuScript.gameObject.SetActive(true);
 			this.disableDetails();
 			if (StoreScript.OnStoreClosed != null)
 			{
