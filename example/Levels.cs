@@ -99,15 +99,19 @@ namespace Example
             top.txtGemCount.text = "0";
 
             // The store's buttons, which its tutorial turns on and off one by one.
+            // Guns 1-4 on the first gun panel, guns 5-8 on the second, shown by the gun arrows.
             Transform s = storeGo.transform;
-            tut.g1 = Button("g1", s, storeGo, "OnGun1");
-            tut.g2 = Button("g2", s, storeGo, "OnGun2");
-            tut.g3 = Button("g3", s, storeGo, "OnGun3");
-            tut.g4 = Button("g4", s, storeGo, "OnGun4");
+            store.GPanel1 = Obj("GPanel1", s);
+            store.GPanel2 = Obj("GPanel2", s);
+            tut.g1 = Button("g1", store.GPanel1.transform, storeGo, "OnGun1");
+            tut.g2 = Button("g2", store.GPanel1.transform, storeGo, "OnGun2");
+            tut.g3 = Button("g3", store.GPanel1.transform, storeGo, "OnGun3");
+            tut.g4 = Button("g4", store.GPanel1.transform, storeGo, "OnGun4");
             for (int gun = 5; gun <= 8; gun++)
             {
-                Button("g" + gun, s, storeGo, "OnGun" + gun);
+                Button("g" + gun, store.GPanel2.transform, storeGo, "OnGun" + gun);
             }
+            store.GPanel2.SetActive(false);
             tut.health_inc = Button("health_inc", s, storeGo, "OnHealth");
             tut.power_inc = Button("power_inc", s, storeGo, "OnPower");
             tut.power_airstrike = Button("power_airstrike", s, storeGo, "OnAirStrike");
