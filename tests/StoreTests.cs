@@ -1,5 +1,4 @@
 using System;
-using Example;
 using UnityEngine;
 using Xunit;
 
