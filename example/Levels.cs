@@ -326,7 +326,7 @@ namespace Example
             Button("btnContinue", tut.refillDialog.transform, tutGo, "OnRefillContinuePressed");
             Button("btnContinue", tut.tutorialCompleteDialog.transform, tutGo, "onTutorialContinuePressed");
 
-            GameObject turretGo = Obj("Turret", null, new Vector3(20f, 0f, 0f));
+            GameObject turretGo = Obj("Turret", null, new Vector3(20f, -1f, 0f));
             Turret turret = Add<Turret>(turretGo);
             turret.bulletPrefab = bullet;
             turret.gun = Obj("gun", turretGo.transform, new Vector3(0f, 1f, 1.5f)).transform;
@@ -502,7 +502,7 @@ namespace Example
             EnemyRocketScript rocket = Add<EnemyRocketScript>(go);
             Sphere(go, 1f, true);
             Add<AudioSource>(go);
-            rocket.rotationSpeed = 2f;
+            rocket.rotationSpeed = 8f;
             rocket.movementSpeed = 15f;
             rocket.blastTime = 0.5f;
             return Prefab(rocket);
