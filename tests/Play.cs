@@ -46,6 +46,12 @@ namespace Tests
                 field.SetValue(null, value);
             }
             GA.Log.Clear();
+            GoogleMobileAds.Api.BannerView.Log.Clear();
+            GoogleMobileAds.Api.InterstitialAd.Log.Clear();
+            Upsight.Log.Clear();
+            TapjoyPlugin.Log.Clear();
+            Tapstream.Log.Clear();
+            GoogleIAB.Log.Clear();
             Host.Start();
         }
 
