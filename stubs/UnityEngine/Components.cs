@@ -153,10 +153,41 @@ namespace UnityEngine
         public bool emit = true;
     }
 
-    /// <summary>Legacy particle animator.</summary>
+    /// <summary>
+    /// Legacy particle animator. With autodestruct set, its object is destroyed once no particles
+    /// are left: here, as soon as its emitter (if any) stops emitting.
+    /// </summary>
     public class ParticleAnimator : Component
     {
-        public bool autodestruct;
+        bool m_Autodestruct;
+
+        public bool autodestruct
+        {
+            get { return m_Autodestruct; }
+            set
+            {
+                m_Autodestruct = value;
+                Engine.Frame -= DestroyWhenSpent;
+                if (value)
+                {
+                    Engine.Frame += DestroyWhenSpent;
+                }
+            }
+        }
+
+        void DestroyWhenSpent()
+        {
+            ParticleEmitter emitter = this == null ? null : GetComponent<ParticleEmitter>();
+            if (this == null || !m_Autodestruct)
+            {
+                Engine.Frame -= DestroyWhenSpent;
+            }
+            else if (gameObject.activeInHierarchy && (emitter == null || !emitter.emit))
+            {
+                Engine.Frame -= DestroyWhenSpent;
+                Destroy(gameObject);
+            }
+        }
     }
 
     public class Animator : Behaviour
