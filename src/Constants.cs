@@ -139,7 +139,7 @@ public class Constants
 		kill_count_plane = kill_count_rocketjeep = kill_count_mgJeep = kill_count_copter = kill_count_rocket = kill_count_soldier = kill_count_tank = zero;
 		total_count_plane = total_count_Jeep = total_count_copter =total_count_soldier = total_count_tank = zero;
 		currentCash = currentCoin = 0;
-		stageBonus = 0;
+		stageBonus = killBonus = 0;
 	}
 	/// <summary>
 	/// Angle in radians from +x toward +y, between -π and π. For example, (0,0) to (0,1) gives π/2.
