@@ -261,7 +261,8 @@ namespace Example
             {
                 res.EnemiesStats[i] = Tween(Obj("StatRow" + (i + 1), resGo.transform, new Vector3(0f, -i, 0f)));
             }
-            res.NextButton = Tween(Button("NextButton", resGo.transform, resGo, "OnNext"));
+            res.NextButton = Tween(Obj("NextButton", resGo.transform));
+            res.btnContinue = Button("btnContinue", res.NextButton.transform, resGo, "OnNext");
             res.btnRetry = Button("btnRetry", resGo.transform, resGo, "OnRetry", false);
             Fill(res);
 
