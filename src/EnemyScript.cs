@@ -517,6 +517,7 @@ public class EnemyScript : MonoBehaviour
             if (!isRocket)
             {
                 playerScript.setDamage(fireDamage);
+                playerScript.CalculateEnemyDirection(transform);
             }
             yield return new WaitForSeconds(fireRate);
         }

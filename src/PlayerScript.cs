@@ -126,7 +126,12 @@ public class PlayerScript : MonoBehaviour
 
 	void OnTriggerEnter( Collider collider )
 	{
-
+		EnemyRocketScript rocket = collider.GetComponent<EnemyRocketScript>();
+		if(rocket != null)
+		{
+			setDamage(rocket.getDamage());
+			CalculateEnemyDirection(collider.transform);
+		}
 	}
 
 	public void setDamage(float pDamage)
