@@ -215,6 +215,7 @@ namespace Example
             look.Player = playerGo;
             look.firePoints = new[] { Obj("FirePointLeft", camGo.transform, new Vector3(-0.3f, -0.2f, 1f)).transform, Obj("FirePointRight", camGo.transform, new Vector3(0.3f, -0.2f, 1f)).transform };
             Fill(look);
+            ArtWithoutColliders(camGo.transform);
 
             GameObject hudGo = Obj("Hud", null, Ui(10), Constants.T_HUD);
             HudScript hud = Add<HudScript>(hudGo);
@@ -282,6 +283,7 @@ namespace Example
             PoolHandler pools = Add<PoolHandler>(Obj("PoolHandler"));
             pools.enemyRocketPrefab = RocketPrefab();
             pools.fireEffectPrefab = Prefab(Add<FireEffectParticleScript>(Obj("FireEffect")));
+            ArtWithoutColliders(pools.fireEffectPrefab.transform);
 
             hud.player = player;
             hud.airstrike = air;
@@ -493,7 +495,27 @@ namespace Example
             Prefab(e.copter);
             Prefab(e.plane);
             Prefab(e.boss);
+            foreach (EnemyScript unit in new EnemyScript[] { e.soldier, e.commando, e.mgJeep, e.rocketJeep, e.tank, e.copter, e.plane, e.boss })
+            {
+                ArtWithoutColliders(unit.transform, unit.Head);
+            }
             return e;
+        }
+
+        /// <summary>
+        /// The blank art under an object (sounds, effects, decals) carries no collider, as in a
+        /// real scene: shots pass through muzzle effects and blood, and an enemy is touched through
+        /// its body and head only, so a fallen body, whose own collider is off, sets off nothing.
+        /// </summary>
+        static void ArtWithoutColliders(Transform owner, GameObject keep = null)
+        {
+            foreach (Transform child in owner)
+            {
+                if (child.gameObject != keep && child.collider != null)
+                {
+                    child.collider.enabled = false;
+                }
+            }
         }
 
         static EnemyRocketScript RocketPrefab()
@@ -526,7 +548,8 @@ namespace Example
             Add<AudioSource>(go);
             GameObject blast = Obj(Constants.N_A_EXPLOSION, go.transform);
             bomb.particles = Add<ParticleEmitter>(blast);
-            Sphere(blast, 15f, true).enabled = false;
+            // The blast reaches the units that hold around the player (vehicles and the boss at 20).
+            Sphere(blast, 25f, true).enabled = false;
             return Prefab(bomb);
         }
 
