@@ -201,8 +201,9 @@ namespace Tests
             Assert.False(heart.isPlaying);
             // Each unit holds at its range and fires from there.
             Vector3 at = player.transform.position;
-            Assert.All(Enemies().Where(e => e.name.StartsWith("Soldier") && Vector3.Distance(e.transform.position, at) < 11f),
-                e => Assert.Equal(10f, Vector3.Distance(e.transform.position, at), 0));
+            EnemyScript[] holding = Enemies().Where(e => e.name.StartsWith("Soldier") && Vector3.Distance(e.transform.position, at) < 11f).ToArray();
+            Assert.NotEmpty(holding);
+            Assert.All(holding, e => Assert.Equal(10f, Vector3.Distance(e.transform.position, at), 0));
 
             Do("press Hud OnInvulPressed");
             Assert.Equal(health, Health(player, 1.5f));
