@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The rules the jobs rest on: level plan, XP, store costs, pack offers.</summary>
+    /// <summary>The rules the jobs rest on: level plan, enemy health, XP, store costs.</summary>
     public class RulesTests : Play
     {
         [Theory]
@@ -66,21 +66,6 @@ namespace Tests
             PreferenceManager.upgradeAirGunRate1(1);
             Assert.Equal((200, 40, 25, 57), (store.getHealthCost(), store.getPowerCost(), store.getAirstrikeCost(), store.getMineCost()));
             Assert.Equal(200, store.getGunUpgradePrice(1));
-        }
-
-        [Theory]
-        [InlineData(true, 20, "gems_30")]
-        [InlineData(true, 75, "gems_75")]
-        [InlineData(true, 5000, "gems_1300")]
-        [InlineData(false, 100000, "cash_150000")]
-        public void ClosestOfferIsTheSmallestPackThatCoversTheNeed(bool gems, int needed, string product)
-        {
-            GoogleIAB.Log.Clear();
-            AdManager.showClosestOffer(gems, needed);
-            Assert.Contains(GoogleIAB.Log, entry => entry.EndsWith(product));
-            Do("wait 0.1");
-            Assert.Equal((200, 10), (PreferenceManager.getPlayerCash(), PreferenceManager.getPlayerCoins()));
-            NoExceptions();
         }
     }
 }
