@@ -97,17 +97,7 @@ public static class Methods
 	/// </summary>
 	public static void AnimateText(MonoBehaviour host, TextMesh text, int from, int to, float seconds)
 	{
-		if (text == null)
-		{
-			return;
-		}
-		int id = startTextAnimation(text);
-		if (seconds <= 0f || host == null || !host.gameObject.activeInHierarchy)
-		{
-			finishTextAnimation(text, id, to);
-			return;
-		}
-		host.StartCoroutine(animateTextRoutine(host, text, from, to, seconds, id));
+		animateText(host, text, from, to, seconds, false);
 	}
 
 	/// <summary>
@@ -115,6 +105,11 @@ public static class Methods
 	/// </summary>
 	public static void AnimateTextRealTime(MonoBehaviour host, TextMesh text, int from, int to, float seconds)
 	{
+		animateText(host, text, from, to, seconds, true);
+	}
+
+	private static void animateText(MonoBehaviour host, TextMesh text, int from, int to, float seconds, bool realTime)
+	{
 		if (text == null)
 		{
 			return;
@@ -125,37 +120,21 @@ public static class Methods
 			finishTextAnimation(text, id, to);
 			return;
 		}
-		host.StartCoroutine(animateTextRealTimeRoutine(text, from, to, seconds, id));
+		host.StartCoroutine(animateTextRoutine(host, text, from, to, seconds, id, realTime));
 	}
 
-	private static IEnumerator animateTextRoutine(MonoBehaviour host, TextMesh text, int from, int to, float seconds, int id)
-	{
-		float elapsed = 0f;
-		while (elapsed < seconds)
-		{
-			yield return _sync(host);
-			if (!isCurrentTextAnimation(text, id))
-			{
-				yield break;
-			}
-			elapsed += Time.deltaTime;
-			text.text = countValue(from, to, elapsed / seconds).ToString();
-		}
-		finishTextAnimation(text, id, to);
-	}
-
-	private static IEnumerator animateTextRealTimeRoutine(TextMesh text, int from, int to, float seconds, int id)
+	private static IEnumerator animateTextRoutine(MonoBehaviour host, TextMesh text, int from, int to, float seconds, int id, bool realTime)
 	{
 		float startTime = Time.realtimeSinceStartup;
 		float elapsed = 0f;
 		while (elapsed < seconds)
 		{
-			yield return null;
+			yield return realTime ? null : _sync(host);
 			if (!isCurrentTextAnimation(text, id))
 			{
 				yield break;
 			}
-			elapsed = Time.realtimeSinceStartup - startTime;
+			elapsed = realTime ? Time.realtimeSinceStartup - startTime : elapsed + Time.deltaTime;
 			text.text = countValue(from, to, elapsed / seconds).ToString();
 		}
 		finishTextAnimation(text, id, to);
