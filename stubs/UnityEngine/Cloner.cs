@@ -79,7 +79,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in type.GetFields(Fields))
                 {
-                    if (f.IsLiteral || f.IsInitOnly || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType))
+                    if (f.IsLiteral || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || typeof(Delegate).IsAssignableFrom(f.FieldType))
                     {
                         continue;
                     }
