@@ -36,11 +36,6 @@ public static class ObjectPool
         }
     }
 
-    public static T Spawn<T>(T prefab) where T : Component
-    {
-        return Spawn(prefab, prefab.transform.position, prefab.transform.rotation);
-    }
-
     public static T Spawn<T>(T prefab, Vector3 position) where T : Component
     {
         return Spawn(prefab, position, prefab.transform.rotation);
@@ -138,24 +133,9 @@ public static class ObjectPoolExtensions
         ObjectPool.CreatePool(prefab);
     }
 
-    public static void CreatePool<T>(this T prefab, int initialPoolSize) where T : Component
-    {
-        ObjectPool.CreatePool(prefab, initialPoolSize);
-    }
-
     public static T Spawn<T>(this T prefab, Vector3 position, Quaternion rotation) where T : Component
     {
         return ObjectPool.Spawn(prefab, position, rotation);
-    }
-
-    public static T Spawn<T>(this T prefab, Vector3 position) where T : Component
-    {
-        return ObjectPool.Spawn(prefab, position);
-    }
-
-    public static T Spawn<T>(this T prefab) where T : Component
-    {
-        return ObjectPool.Spawn(prefab);
     }
 
     public static void Recycle<T>(this T obj) where T : Component

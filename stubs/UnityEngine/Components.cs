@@ -74,9 +74,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool freezeRotation;
-        public bool isKinematic;
-        public bool useGravity = true;
-        public Vector3 velocity;
     }
 
     public class Renderer : Component
@@ -101,14 +98,8 @@ namespace UnityEngine
     {
     }
 
-    public class AudioClip : Object
-    {
-    }
-
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
-        public bool loop;
         bool m_Playing;
 
         public void Play()
@@ -320,11 +311,6 @@ namespace UnityEngine
                 m_Destination = value;
                 m_HasDestination = true;
             }
-        }
-
-        public float remainingDistance
-        {
-            get { return m_HasDestination ? Vector3.Distance(transform.position, m_Destination) : 0f; }
         }
 
         internal static void MoveAll()

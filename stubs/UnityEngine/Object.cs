@@ -72,17 +72,7 @@ namespace UnityEngine
             return Cloner.Clone(original, position, rotation);
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Cloner.Clone(original, null, null);
-        }
-
         public static void Destroy(Object obj)
-        {
-            Engine.QueueDestroy(obj);
-        }
-
-        public static void Destroy(Object obj, float t)
         {
             Engine.QueueDestroy(obj);
         }
@@ -313,11 +303,6 @@ namespace UnityEngine
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
 
-        public bool CompareTag(string tag)
-        {
-            return this.tag == tag;
-        }
-
         public static GameObject Find(string name)
         {
             foreach (GameObject go in Engine.SceneObjects())
@@ -340,11 +325,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
         }
 
         public static GameObject[] FindGameObjectsWithTag(string tag)
@@ -425,11 +405,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value)
         {
             m_GameObject.SendMessage(methodName, value);
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return m_GameObject.tag == tag;
         }
 
         public Collider collider { get { return GetComponent<Collider>(); } }

@@ -17,7 +17,6 @@ namespace UnityEngine
         public static float realtimeSinceStartup { get; private set; }
         /// <summary>Real seconds of this frame (stand-in's own; for tweens that ignore time scale).</summary>
         public static float unscaledDeltaTime { get; private set; }
-        public static int frameCount { get; private set; }
 
         public static float timeScale
         {
@@ -31,14 +30,12 @@ namespace UnityEngine
             deltaTime = realSeconds * s_TimeScale;
             time += deltaTime;
             realtimeSinceStartup += realSeconds;
-            frameCount++;
         }
 
         internal static void ResetClock()
         {
             s_TimeScale = 1f;
             deltaTime = unscaledDeltaTime = time = realtimeSinceStartup = 0f;
-            frameCount = 0;
         }
     }
 
@@ -49,11 +46,6 @@ namespace UnityEngine
             Console.WriteLine(message);
         }
 
-        public static void Log(object message, Object context)
-        {
-            Log(message);
-        }
-
         public static void LogWarning(object message)
         {
             Console.WriteLine("Warning: " + message);
@@ -62,11 +54,6 @@ namespace UnityEngine
         public static void LogError(object message)
         {
             Console.WriteLine("Error: " + message);
-        }
-
-        public static void LogException(Exception exception)
-        {
-            Console.WriteLine(exception);
         }
     }
 
