@@ -516,8 +516,8 @@ public class EnemyScript : MonoBehaviour
             OnGunFired();
             if (!isRocket)
             {
-                playerScript.setDamage(fireDamage);
                 playerScript.CalculateEnemyDirection(transform);
+                playerScript.setDamage(fireDamage);
             }
             yield return new WaitForSeconds(fireRate);
         }

@@ -149,9 +149,7 @@ public class LevelCompleteFailScript : MonoBehaviour
         PlayerHealthText.text = healthLeft.ToString();
         if(Constants.isGameOver)
         {
-			// The event uses the level number minus one, which assumes the stored level number
-			// points one past the stage just played.
-			GA.API.Design.NewEvent("Level"+ (PreferenceManager.getLevelNumber()-1).ToString()  + ":Fail");
+			GA.API.Design.NewEvent("Level"+ PreferenceManager.getLevelNumber().ToString()  + ":Fail");
 
 
             Methods.playSound(failSound);
@@ -177,7 +175,7 @@ public class LevelCompleteFailScript : MonoBehaviour
         }
         else
         {
-			GA.API.Design.NewEvent("Level"+ (PreferenceManager.getLevelNumber()-1).ToString()  + ":Success");
+			GA.API.Design.NewEvent("Level"+ PreferenceManager.getLevelNumber().ToString()  + ":Success");
             Methods.playSound(completeSound);
 
             PlayServicesManager.SubmitScore(PreferenceManager.getLevelNumber(), "YOUR_LEADERBOARD_ID");

@@ -607,6 +607,10 @@ public class MouseLook : MonoBehaviour
         {
             this.onDown();
         }
+        if(Input.GetKeyUp(KeyCode.Z))
+        {
+            this.onUp();
+        }
 	}
 
 	private void showFireEffect()

@@ -129,8 +129,8 @@ public class PlayerScript : MonoBehaviour
 		EnemyRocketScript rocket = collider.GetComponent<EnemyRocketScript>();
 		if(rocket != null)
 		{
-			setDamage(rocket.getDamage());
 			CalculateEnemyDirection(collider.transform);
+			setDamage(rocket.getDamage());
 		}
 	}
 
@@ -157,10 +157,7 @@ public class PlayerScript : MonoBehaviour
 				gameoverFunctionality();
 			}
 		}
-
-		// Zero and below also pass this check, so the splat and heartbeat turned off above come
-		// straight back on.
-		if(health<30)
+		else if(health<30)
 		{
 			BloodSplat.SetActive(true);
 			Methods.playSound(heartBeatSound);

@@ -164,7 +164,7 @@ namespace Tests
             float full = soldier.health;
             Aim(soldier.transform.position);
             // Gun 1 (rate 70) fires every 0.3 s or so: four body hits of 6 while Z is held 1.1 s.
-            Do("key Z", "wait 1.1", "release Z", "press Camera onUp", "wait 0.5");
+            Do("key Z", "wait 1.1", "release Z", "wait 0.5");
             Assert.Equal(full - 24f, soldier.health, 2);
             Assert.Null(Active("headShot"));
 
@@ -222,7 +222,10 @@ namespace Tests
             Assert.True(player.isPlayerDead());
             Assert.True(Constants.isGameOver);
             Assert.NotNull(Active("ResultScreen"));
+            Assert.Null(Active("BloodSplat"));
+            Assert.False(heart.isPlaying);
             Assert.Equal(7, PreferenceManager.getLevelNumber());
+            Assert.Contains("design Level7:Fail", GA.Log);
             NoExceptions();
         }
 

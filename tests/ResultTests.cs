@@ -72,6 +72,7 @@ namespace Tests
 
             Assert.NotNull(Active("ResultScreen"));
             Assert.Equal(3, PreferenceManager.getLevelNumber());
+            Assert.Contains("design Level2:Success", GA.Log);
             int paid = PreferenceManager.getPlayerCash() - cash;
             Assert.InRange(paid, 6 * 5 + 30, 6 * 7 + 42);
             Assert.Equal(paid.ToString(), Text("CashText"));

@@ -159,7 +159,7 @@ namespace Tests
             List<GameObject> effects = All("FireEffect(Clone)");
             Assert.NotEmpty(effects);
             Assert.All(effects, e => Assert.Contains(points, p => Vector3.Distance(p, e.transform.position) < 0.01f));
-            Do("release Z", "press Camera onUp", "wait 1");
+            Do("release Z", "wait 1");
             Assert.Empty(All("FireEffect(Clone)"));
             NoExceptions();
         }

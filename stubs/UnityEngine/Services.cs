@@ -70,6 +70,8 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> pressedSinceFrame = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> downThisFrame = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> releasedSinceFrame = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> upThisFrame = new HashSet<KeyCode>();
         static readonly bool[] clickPending = new bool[3];
         static readonly bool[] clickThisFrame = new bool[3];
 
@@ -83,6 +85,11 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key)
         {
             return downThisFrame.Contains(key);
+        }
+
+        public static bool GetKeyUp(KeyCode key)
+        {
+            return upThisFrame.Contains(key);
         }
 
         public static bool GetMouseButtonDown(int button)
@@ -100,7 +107,10 @@ namespace UnityEngine
 
         internal static void Release(KeyCode key)
         {
-            held.Remove(key);
+            if (held.Remove(key))
+            {
+                releasedSinceFrame.Add(key);
+            }
         }
 
         internal static void ClickButton(int button)
@@ -108,12 +118,15 @@ namespace UnityEngine
             clickPending[button] = true;
         }
 
-        /// <summary>What was pressed since the last frame counts as pressed down in this one.</summary>
+        /// <summary>What was pressed or released since the last frame counts as down or up in this one.</summary>
         internal static void BeginFrame()
         {
             downThisFrame.Clear();
             downThisFrame.UnionWith(pressedSinceFrame);
             pressedSinceFrame.Clear();
+            upThisFrame.Clear();
+            upThisFrame.UnionWith(releasedSinceFrame);
+            releasedSinceFrame.Clear();
             for (int i = 0; i < clickPending.Length; i++)
             {
                 clickThisFrame[i] = clickPending[i];
@@ -126,6 +139,8 @@ namespace UnityEngine
             held.Clear();
             pressedSinceFrame.Clear();
             downThisFrame.Clear();
+            releasedSinceFrame.Clear();
+            upThisFrame.Clear();
             Array.Clear(clickPending, 0, clickPending.Length);
             Array.Clear(clickThisFrame, 0, clickThisFrame.Length);
             mousePosition = Vector3.zero;
