@@ -23,6 +23,9 @@ public static class InAppHandler
 	/// True when ads are to be turned off.
 	/// </summary>
 	public static event Action<bool> AdStatusRecieved;
+	/// <summary>
+	/// Answers the pending purchase only: its handlers are dropped once billing answers.
+	/// </summary>
 	public static event Action InAppCanceled;
 
 	#region packs
@@ -66,6 +69,7 @@ public static class InAppHandler
 
 	private static void onPurchaseSucceeded(string sku)
 	{
+		InAppCanceled = null;
 		int amount;
 		string currency;
 		int index = Array.IndexOf(CoinsInAppIDArray, sku);
@@ -104,9 +108,11 @@ public static class InAppHandler
 	private static void onPurchaseFailed(string error)
 	{
 		Debug.Log("Purchase failed: " + error);
-		if (InAppCanceled != null)
+		Action canceled = InAppCanceled;
+		InAppCanceled = null;
+		if (canceled != null)
 		{
-			InAppCanceled();
+			canceled();
 		}
 	}
 }

@@ -19,13 +19,26 @@ public class InAppScreenHandler : MonoBehaviour
 	public void OnBuyCoinClicked()
 	{
 		Constants.CashSelected = false;
-		showTab(false);
+		open(false);
 	}
 
 	public void OnBuyCashClicked()
 	{
 		Constants.CashSelected = true;
-		showTab(true);
+		open(true);
+	}
+
+	/// <summary>
+	/// Opened from another screen, the panel records it, so back returns there.
+	/// </summary>
+	void open(bool cash)
+	{
+		if (Constants.Current_Scene != Constants.Android_Scene.CASHCOINPANEL)
+		{
+			Constants.prevScene = Constants.Current_Scene;
+			Constants.Current_Scene = Constants.Android_Scene.CASHCOINPANEL;
+		}
+		showTab(cash);
 	}
 
 	/// <summary>

@@ -300,6 +300,7 @@ public class LevelCompleteFailScript : MonoBehaviour
     {
         Constants.isGotHit = false;
         this.gameObject.SetActive(false);
+        Constants.LevelSwitchFromMenu = false;
         LevelMap.SetActive(true);
     }
 }

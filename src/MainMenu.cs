@@ -52,6 +52,7 @@ public class MainMenu : MonoBehaviour
 
 		GA.API.Design.NewEvent("SplashStart:LoadingStart:LoadingEnd:MainMenuScreen:PlayButtonMainMenu");
 
+        Constants.LevelSwitchFromMenu = true;
         levelMap.SetActive(true);
 		topBar.btnBack.SetActive (true);
     }

@@ -230,8 +230,8 @@ public class StoreScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// From the menu, Back closes the store and shows the menu. From a level, Back acts as Play and needs energy. It
-	/// doesn't start a second energy tween while one is still running.
+	/// From the menu, Back closes the store and shows the menu. From a level, Back acts as Play and
+	/// needs energy. It doesn't start a second energy tween while one is still running.
 	/// </summary>
 	public void OnBack()
 	{
@@ -239,6 +239,7 @@ public class StoreScript : MonoBehaviour
 		{
 			base.gameObject.SetActive(false);
 			this.menuScript.gameObject.SetActive(true);
+			this.topBar.btnBack.SetActive(false);
 			this.disableDetails();
 			if (StoreScript.OnStoreClosed != null)
 			{
@@ -436,7 +437,6 @@ public class StoreScript : MonoBehaviour
 				Constants.CashSelected = true;
 				int cashNeeded = this.reqValue - PreferenceManager.getPlayerCash();
 				this.topBar.showCashDirect(cashNeeded);
-				AdManager.showClosestOffer(false, cashNeeded);
 			}
 		}
 		else if (this.SelectedValue == 6)
@@ -461,7 +461,6 @@ public class StoreScript : MonoBehaviour
 				Constants.CashSelected = false;
 				int gemsNeeded4 = this.reqValue - PreferenceManager.getPlayerCoins();
 				this.topBar.showGemsDirect(gemsNeeded4);
-				AdManager.showClosestOffer(true, gemsNeeded4);
 			}
 		}
 		else if (this.SelectedValue == 7)

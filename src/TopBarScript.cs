@@ -136,51 +136,47 @@ public class TopBarScript : MonoBehaviour {
         CashOffer(cash);
     }
     /// <summary>
-    /// Buys the smallest gem pack that lifts the balance above the requirement. Example: 10 owned
-    /// and 30 needed gives 25, not above 30, so the 30 pack is bought. If even 1300 is not enough,
-    /// nothing is bought and the event string is not extended.
+    /// Buys the smallest gem pack that covers the shortfall. Example: 20 short buys the 30 pack.
+    /// If even 1300 is not enough, nothing is bought and the event string is not extended.
     /// </summary>
     void showGemsOffer(int Reqgems)
     {
-        int currentCoins = PreferenceManager.getPlayerCoins();
-        if (currentCoins + 15 > Reqgems)
+        if (15 >= Reqgems)
         {
             InAppHandler.Purchase_Coin0();
            Constants.EventStringStore = Constants.EventStringStore + "Coins"+15.ToString() + ":";
         }
-        else if (currentCoins + 30 > Reqgems)
+        else if (30 >= Reqgems)
         {
             InAppHandler.Purchase_Coins1();
             Constants.EventStringStore = Constants.EventStringStore + "Coins" + 30.ToString() + ":";
         }
-        else if (currentCoins + 75 > Reqgems)
+        else if (75 >= Reqgems)
         {
             InAppHandler.Purchase_Coins2();
             Constants.EventStringStore = Constants.EventStringStore + "Coins" + 75.ToString() + ":";
         }
-        else if (currentCoins + 160 > Reqgems)
+        else if (160 >= Reqgems)
         {
             InAppHandler.Purchase_Coins3();
             Constants.EventStringStore = Constants.EventStringStore + "Coins" + 160.ToString() + ":";
         }
-        else if (currentCoins + 275 > Reqgems)
+        else if (275 >= Reqgems)
         {
             InAppHandler.Purchase_Coins4();
             Constants.EventStringStore = Constants.EventStringStore + "Coins" + 275.ToString() + ":";
         }
-        else if (currentCoins + 600 > Reqgems)
+        else if (600 >= Reqgems)
         {
             InAppHandler.Purchase_Coins5();
             Constants.EventStringStore = Constants.EventStringStore + "Coins" + 600.ToString() + ":";
         }
-        else if (currentCoins + 1300 > Reqgems)
+        else if (1300 >= Reqgems)
         {
             InAppHandler.Purchase_Coin6();
             Constants.EventStringStore = Constants.EventStringStore + "Coins" + 1300.ToString() + ":";
         }
         
-        // A new handler is added on every call and none is removed, so each earlier offer's
-        // handler also runs on a later cancel.
         InAppHandler.InAppCanceled += () =>
         {
             btnBack.gameObject.SetActive(true);
@@ -199,38 +195,37 @@ public class TopBarScript : MonoBehaviour {
     /// </summary>
     void CashOffer(int ReqCash)
     {
-        int currentcash = PreferenceManager.getPlayerCash();
-        if (currentcash + 24000 > ReqCash)
+        if (24000 >= ReqCash)
         {
             InAppHandler.Purchase_Cash1();
             Constants.EventStringStore = Constants.EventStringStore + "Cash" + 24000.ToString() + ":";
         }
-        else if (currentcash + 50000 > ReqCash)
+        else if (50000 >= ReqCash)
         {
             InAppHandler.Purchase_Cash2();
             Constants.EventStringStore = Constants.EventStringStore + "Cash" + 50000.ToString() + ":";
         }
-        else if (currentcash + 150000 > ReqCash)
+        else if (150000 >= ReqCash)
         {
             InAppHandler.Purchase_Cash3();
             Constants.EventStringStore = Constants.EventStringStore + "Cash" + 150000.ToString() + ":";
         }
-        else if (currentcash + 300000 > ReqCash)
+        else if (300000 >= ReqCash)
         {
             InAppHandler.Purchase_Cash4();
             Constants.EventStringStore = Constants.EventStringStore + "Cash" + 300000.ToString() + ":";
         }
-        else if (currentcash + 550000 > ReqCash)
+        else if (550000 >= ReqCash)
         {
             InAppHandler.Purchase_Cash5();
             Constants.EventStringStore = Constants.EventStringStore + "Cash" + 550000.ToString() + ":";
         }
-        else if (currentcash + 850000 > ReqCash)
+        else if (850000 >= ReqCash)
         {
             InAppHandler.Purchase_Cash6();
             Constants.EventStringStore = Constants.EventStringStore + "Cash" + 850000.ToString() + ":";
         }
-        else if (currentcash + 1500000 > ReqCash)
+        else if (1500000 >= ReqCash)
         {
             InAppHandler.Purchase_Cash7();
             Constants.EventStringStore = Constants.EventStringStore + "Cash" + 1500000.ToString() + ":";

@@ -85,6 +85,11 @@ namespace Tests
                 "press Store OnBack", "wait 3", "press TotalUnits onYes", "wait 2",
                 "press Stages OnLevelComplete", "wait 3", "press ResultScreen OnNext", "wait 4");
             Assert.True(Active("LevelMap") != null);
+            // Back does not reopen the result screen, which would pay again.
+            int cash = PreferenceManager.getPlayerCash();
+            Do("press TopBar OnBackClicked", "wait 1");
+            Assert.True(Active("LevelMap") != null && Active("ResultScreen") == null);
+            Assert.Equal(cash, PreferenceManager.getPlayerCash());
             Assert.Equal("Level3", Active("Dot").transform.parent.name);
             Do("press LevelMap onLevelButton", "wait 8");
             Assert.Equal(Constants.SceneName.Gameplay, Application.loadedLevelName);

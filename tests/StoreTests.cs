@@ -50,6 +50,9 @@ namespace Tests
             Assert.False(PreferenceManager.getIsGunUnLocked(6));
             Assert.Equal(20, PreferenceManager.getPlayerCoins());
             Assert.NotNull(Active("CashCoinsPanel"));
+            // Back closes the panel opened by the declined offer onto the store.
+            Do("press TopBar OnBackClicked");
+            Assert.True(Active("CashCoinsPanel") == null && Active("Store") != null && Active("btnBack") != null);
 
             Do("press Store OnGunsLeft", "press Store OnGun1", "press Store OnUpdate", "wait 1");
             Assert.Equal(71, PreferenceManager.getAirGunRate1());
@@ -64,6 +67,13 @@ namespace Tests
             Assert.Equal(120, PreferenceManager.getPlayePower());
             Assert.Equal("20", Text("txtPrice"));
             Assert.Equal("140", Text("Next"));
+            // Health short of cash asks billing once; each decline logs its own offer's failure once.
+            int asked = GoogleIAB.Log.Count;
+            Do("press Store OnHealth", "press Store OnUpdate", "press Store OnUpdate", "wait 0.5");
+            Assert.Equal(new[] { "purchase requested: cash_24000", "purchase requested: cash_24000" },
+                GoogleIAB.Log.GetRange(asked, GoogleIAB.Log.Count - asked).FindAll(e => e.StartsWith("purchase requested")));
+            Assert.Equal(3, GA.Log.FindAll(e => e.EndsWith(":Fail")).Count);
+            Do("press TopBar OnBackClicked");
 
             Do("press Store OnNext", "press Store OnAirStrike", "press Store OnUpdate");
             Assert.Equal(2, PreferenceManager.getAirStrikeLevel());
@@ -78,6 +88,7 @@ namespace Tests
             Do("press Store OnBack");
             Assert.Null(Active("Store"));
             Assert.NotNull(Active("Menu"));
+            Assert.Null(Active("btnBack"));
             NoExceptions();
         }
 
@@ -192,12 +203,12 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(false, 20, "gems_15")]
-        [InlineData(false, 200, "gems_275")]
+        [InlineData(false, 20, "gems_30")]
+        [InlineData(false, 160, "gems_160")]
         [InlineData(true, 10000, "cash_24000")]
-        [InlineData(true, 100000, "cash_150000")]
+        [InlineData(true, 150000, "cash_150000")]
         [InlineData(true, 1000000, "cash_1500000")]
-        public void AShortfallAsksForTheSmallestPackAboveItAndUnpaidChangesNothing(bool cash, int need, string pack)
+        public void AShortfallAsksForTheSmallestPackThatCoversItAndUnpaidChangesNothing(bool cash, int need, string pack)
         {
             TopBarScript top = Active("TopBar").GetComponent<TopBarScript>();
             if (cash)
