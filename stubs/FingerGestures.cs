@@ -6,11 +6,6 @@ public static class FingerGestures
 {
     public enum SwipeDirection
     {
-        None,
-        Right,
-        Left,
-        Up,
-        Down
     }
 }
 

@@ -44,10 +44,6 @@ public static class GA_Error
 {
     public enum SeverityType
     {
-        critical,
-        error,
-        warning,
-        info,
-        debug
+        error
     }
 }

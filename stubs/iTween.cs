@@ -19,7 +19,6 @@ public static class iTween
         public float time;
         public float passed;
         public bool isLocal;
-        public EaseType ease;
         public string onComplete;
     }
 
@@ -28,10 +27,6 @@ public static class iTween
     public static Hashtable Hash(params object[] args)
     {
         Hashtable table = new Hashtable();
-        if (args.Length % 2 != 0)
-        {
-            Debug.LogError("iTween.Hash: the last key has no value");
-        }
         for (int i = 0; i + 1 < args.Length; i += 2)
         {
             table[args[i]] = args[i + 1];
@@ -47,7 +42,6 @@ public static class iTween
         move.from = move.isLocal ? target.transform.localPosition : target.transform.position;
         move.to = args.ContainsKey("position") ? (Vector3)args["position"] : move.from;
         move.time = args.ContainsKey("time") ? Convert.ToSingle(args["time"]) : 1f;
-        move.ease = args.ContainsKey("easetype") ? (EaseType)args["easetype"] : EaseType.linear;
         move.onComplete = args["oncomplete"] as string;
         moves.Add(move);
         // Exactly one subscription, even after the host cleared the event.

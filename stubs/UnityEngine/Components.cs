@@ -52,7 +52,6 @@ namespace UnityEngine
     public class SphereCollider : Collider
     {
         public float radius = 0.5f;
-        public Vector3 center;
 
         internal override float LocalRadius
         {
@@ -63,7 +62,6 @@ namespace UnityEngine
     public class BoxCollider : Collider
     {
         public Vector3 size = Vector3.one;
-        public Vector3 center;
 
         internal override float LocalRadius
         {
@@ -83,7 +81,6 @@ namespace UnityEngine
 
         public bool enabled
         {
-            get { return m_Enabled; }
             set { m_Enabled = value; }
         }
 
@@ -120,21 +117,12 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        bool m_Playing;
-
         public void Play()
         {
-            m_Playing = true;
         }
 
         public void Stop()
         {
-            m_Playing = false;
-        }
-
-        public bool isPlaying
-        {
-            get { return m_Playing && gameObject.activeInHierarchy; }
         }
     }
 
@@ -154,7 +142,6 @@ namespace UnityEngine
 
         public bool autodestruct
         {
-            get { return m_Autodestruct; }
             set
             {
                 m_Autodestruct = value;
@@ -305,7 +292,6 @@ namespace UnityEngine
 
         public Vector3 destination
         {
-            get { return m_Destination; }
             set
             {
                 m_Destination = value;

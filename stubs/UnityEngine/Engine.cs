@@ -33,11 +33,6 @@ namespace UnityEngine
         /// <summary>Set by Application.Quit; the host then calls Quit and ends.</summary>
         public static bool QuitRequested { get; internal set; }
 
-        public static int FrameCount
-        {
-            get { return frameCount; }
-        }
-
         class Invocation
         {
             public MonoBehaviour owner;
@@ -185,29 +180,6 @@ namespace UnityEngine
             for (int i = 0; i < frames && !QuitRequested; i++)
             {
                 Step();
-            }
-        }
-
-        /// <summary>Sends a message (e.g. OnApplicationPause) to every behaviour in the scene.</summary>
-        public static void SendToAll(string message, object value)
-        {
-            foreach (GameObject go in scene.ToArray())
-            {
-                foreach (MonoBehaviour mb in Behaviours(go))
-                {
-                    if (mb.m_Awoken && !mb.m_Destroyed)
-                    {
-                        MethodInfo m = Messages.Find(mb.GetType(), message, 1);
-                        if (m != null)
-                        {
-                            Guard(() => Messages.Invoke(m, mb, new object[] { value }));
-                        }
-                        else
-                        {
-                            Send(mb, message);
-                        }
-                    }
-                }
             }
         }
 

@@ -57,11 +57,6 @@ namespace UnityEngine
             return base.GetHashCode();
         }
 
-        public override string ToString()
-        {
-            return name + " (" + GetType().FullName + ")";
-        }
-
         public static Object Instantiate(Object original)
         {
             return Cloner.Clone(original, null, null);
@@ -128,10 +123,6 @@ namespace UnityEngine
 
         public string tag = "Untagged";
         public int layer;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name)
         {
@@ -299,9 +290,6 @@ namespace UnityEngine
 
         public Collider collider { get { return GetComponent<Collider>(); } }
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
-        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-        public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
 
         public static GameObject Find(string name)
         {
@@ -374,7 +362,6 @@ namespace UnityEngine
         public string tag
         {
             get { return m_GameObject.tag; }
-            set { m_GameObject.tag = value; }
         }
 
         public T GetComponent<T>()
@@ -390,21 +377,6 @@ namespace UnityEngine
         public T[] GetComponents<T>()
         {
             return m_GameObject.GetComponents<T>();
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            return m_GameObject.GetComponentInChildren<T>();
-        }
-
-        public void SendMessage(string methodName)
-        {
-            m_GameObject.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            m_GameObject.SendMessage(methodName, value);
         }
 
         public Collider collider { get { return GetComponent<Collider>(); } }
@@ -495,10 +467,6 @@ namespace UnityEngine
             }
             if (value is string s)
             {
-                if (type.IsEnum)
-                {
-                    return Enum.Parse(type, s, true);
-                }
                 return System.Convert.ChangeType(s, type, System.Globalization.CultureInfo.InvariantCulture);
             }
             return System.Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);

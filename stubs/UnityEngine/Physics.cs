@@ -9,14 +9,7 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point;
-        public Vector3 normal;
-        public float distance;
         public Collider collider;
-
-        public Rigidbody rigidbody
-        {
-            get { return collider == null ? null : collider.attachedRigidbody; }
-        }
 
         /// <summary>The transform of the nearest Rigidbody up the hierarchy, else the collider's.</summary>
         public Transform transform
@@ -37,30 +30,11 @@ namespace UnityEngine
     {
         public Vector3 point;
         public Vector3 normal;
-        public Collider thisCollider;
-        public Collider otherCollider;
     }
 
     public class Collision
     {
-        public Collider collider;
         public ContactPoint[] contacts;
-        public Vector3 relativeVelocity;
-
-        public GameObject gameObject
-        {
-            get { return collider.gameObject; }
-        }
-
-        public Transform transform
-        {
-            get { return collider.transform; }
-        }
-
-        public Rigidbody rigidbody
-        {
-            get { return collider.attachedRigidbody; }
-        }
     }
 
     public static class Physics
@@ -103,9 +77,7 @@ namespace UnityEngine
                 }
                 best = t;
                 found = true;
-                hitInfo.distance = t;
                 hitInfo.point = origin + dir * t;
-                hitInfo.normal = (hitInfo.point - center).normalized;
                 hitInfo.collider = c;
             }
             return found;
@@ -192,11 +164,9 @@ namespace UnityEngine
             ContactPoint contact = new ContactPoint
             {
                 point = other.transform.position + normal * other.WorldRadius,
-                normal = normal,
-                thisCollider = self,
-                otherCollider = other
+                normal = normal
             };
-            return new Collision { collider = other, contacts = new[] { contact } };
+            return new Collision { contacts = new[] { contact } };
         }
 
         /// <summary>To the behaviours of the collider's object and of its rigidbody's object.</summary>

@@ -59,9 +59,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Backspace, Tab, Return, Escape, Space,
-        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        Z,
         UpArrow, DownArrow, RightArrow, LeftArrow
     }
 
@@ -212,17 +210,6 @@ namespace UnityEngine
         public static void SetString(string key, string value)
         {
             values[key] = value ?? string.Empty;
-            Save();
-        }
-
-        public static bool HasKey(string key)
-        {
-            return values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            values.Remove(key);
             Save();
         }
 

@@ -9,15 +9,12 @@ namespace UnityEngine.SocialPlatforms
     public interface ILocalUser
     {
         bool authenticated { get; }
-        string userName { get; }
         void Authenticate(Action<bool> callback);
     }
 
     public interface IAchievement
     {
-        string id { get; set; }
-        double percentCompleted { get; set; }
-        bool completed { get; }
+        string id { get; }
     }
 }
 
@@ -49,11 +46,6 @@ namespace UnityEngine
         {
             public string id { get; set; }
             public double percentCompleted { get; set; }
-
-            public bool completed
-            {
-                get { return percentCompleted >= 100.0; }
-            }
         }
 
         static readonly LocalUser user = new LocalUser();
