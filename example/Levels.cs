@@ -397,10 +397,10 @@ namespace Example
             sm.enemyPlanePrefab = e.plane;
             sm.enemyBossPrefab = e.boss;
             sm.levelCompleteOrBossShowDelay = 1f;
-            sm.SpawnPointParent = Points("SpawnPoints", go, 0f, new Vector3(-4f, 0f, 35f), new Vector3(0f, 0f, 35f), new Vector3(4f, 0f, 35f));
-            sm.TankSpawnPointParent = Points("TankSpawnPoints", go, 0f, new Vector3(-6f, 0f, 45f), new Vector3(6f, 0f, 45f));
-            sm.CopterSpawnPointParent = Points("CopterSpawnPoints", go, 0f, new Vector3(0f, 55f, 100f));
-            sm.PlaneSpawnPointParent = Points("PlaneSpawnPoints", go, 0f, new Vector3(0f, 20f, 150f));
+            sm.SpawnPointParent = Points("SpawnPoints", go, new Vector3(-4f, 0f, 35f), new Vector3(0f, 0f, 35f), new Vector3(4f, 0f, 35f));
+            sm.TankSpawnPointParent = Points("TankSpawnPoints", go, new Vector3(-6f, 0f, 45f), new Vector3(6f, 0f, 45f));
+            sm.CopterSpawnPointParent = Points("CopterSpawnPoints", go, new Vector3(0f, 55f, 100f));
+            sm.PlaneSpawnPointParent = Points("PlaneSpawnPoints", go, new Vector3(0f, 20f, 150f));
             sm.tutorialPoints = new Transform[5];
             float[] bearings = { -60f, 20f, -23f, -20f, -26f };
             for (int i = 0; i < 5; i++)
@@ -413,7 +413,7 @@ namespace Example
             return sm;
         }
 
-        static GameObject Points(string name, GameObject parent, float unused, params Vector3[] points)
+        static GameObject Points(string name, GameObject parent, params Vector3[] points)
         {
             GameObject go = Obj(name, parent.transform);
             for (int i = 0; i < points.Length; i++)
