@@ -7,8 +7,8 @@ public static class GoogleIAB
 {
     public static readonly List<string> Log = new List<string>();
 
-    static readonly Queue<string> pending = new Queue<string>();
-    static bool payNext;
+    public static readonly Queue<string> pending = new Queue<string>();
+    public static bool payNext;
 
     // The answer comes on the next frame, as real billing is asynchronous.
     public static void purchaseProduct(string sku)

@@ -52,6 +52,8 @@ namespace Tests
             TapjoyPlugin.Log.Clear();
             Tapstream.Log.Clear();
             GoogleIAB.Log.Clear();
+            GoogleIAB.pending.Clear();
+            GoogleIAB.payNext = false;
             Host.Start();
         }
 
