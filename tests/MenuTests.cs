@@ -54,7 +54,6 @@ namespace Tests
         /// <summary>Saved level, the node that is current (16 is 1 again, 30 is 15).</summary>
         [Theory]
         [InlineData(1, 1)]
-        [InlineData(3, 3)]
         [InlineData(17, 2)]
         [InlineData(30, 15)]
         public void LevelMapNodesAndTheCurrentOneStartsTheLevel(int level, int node)

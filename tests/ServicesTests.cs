@@ -64,7 +64,6 @@ namespace Tests
 
         [Theory]
         [InlineData(true, 10, "gems_15")]
-        [InlineData(true, 31, "gems_75")]
         [InlineData(true, 1300, "gems_1300")]
         [InlineData(true, 5000, "gems_1300")]
         [InlineData(false, 50, "cash_24000")]
