@@ -364,7 +364,6 @@ namespace Example
             canon.isPlayerBullet = byPlayer;
             canon.mBulletDamage = 5f;
             canon.rateOfFire = 1f;
-            canon.startDelay = 0f;
             Obj(name + "Muzzle", go.transform, new Vector3(0f, 0f, 1.5f));
         }
 

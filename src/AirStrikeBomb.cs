@@ -42,9 +42,10 @@ public class AirStrikeBomb : MonoBehaviour {
 		while (true) {
 			yield return new WaitForEndOfFrame();
 			
-			// The bomb explodes once it is within 0.5 units of the player's height. At speed 30
-			// and 60 frames per second, one frame moves it 0.5 units.
-			diff = Mathf.Abs(transform.position.y - playerY);
+			// The bomb explodes once it is within 0.5 units above the player's height, or below it,
+			// so a long frame cannot carry it past. At speed 30 and 60 frames per second, one frame
+			// moves it 0.5 units.
+			diff = transform.position.y - playerY;
 			
 			transform.Translate(0, -(speed*Time.deltaTime), 0);
 			

@@ -22,6 +22,7 @@ public class AnimateTweenUsingPositionArray : MonoBehaviour
     {
         if (i < positionTarget.Length)
         {
+            StopAllCoroutines();
             if (delay == 0)
             {
                 startWithoutDelay(i, shouldDisableAfterFinish);
@@ -41,14 +42,15 @@ public class AnimateTweenUsingPositionArray : MonoBehaviour
     {
         if (i < positionTarget.Length)
         {
+            StopAllCoroutines();
             StartCoroutine(startAfterDelay(i, shouldDisableAfterFinish, delay, onComplete));
         }
     }
 
     /// <summary>
-    /// iTween.Stop cancels any move still running on this object so two moves do not fight. The
-    /// callback and the disable are timed by waiting the tween's own length instead of using an
-    /// iTween callback.
+    /// iTween.Stop cancels any move still running on this object so two moves do not fight, and a
+    /// new request stops a delayed one still pending. The callback and the disable are timed by
+    /// waiting the tween's own length instead of using an iTween callback.
     /// </summary>
     IEnumerator startAfterDelay(int i, bool shouldDisable, float delay, Action onComplete)
     {

@@ -63,7 +63,7 @@ public class Canon : MonoBehaviour
 	public void setFire(Transform posTransform){
 		BulletTransform = posTransform;
 		if(isFiredByPlayer) {
-			StartCoroutine("Fire", startDelay);
+			Invoke("Fire", startDelay);
 		}
 		else {
 			// Non-player cannons fire in a loop until stopCPUFire.
@@ -96,9 +96,10 @@ public class Canon : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// One shot every rateOfFire seconds; 0.25 gives four shots a second.
+	/// After the start delay, one shot every rateOfFire seconds; 0.25 gives four shots a second.
 	/// </summary>
-	private IEnumerator continuousFire(){
+	private IEnumerator continuousFire(float delay){
+		yield return new WaitForSeconds(delay);
 		while(true){
 			Fire();
 			yield return new WaitForSeconds(rateOfFire);

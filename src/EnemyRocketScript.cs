@@ -70,6 +70,7 @@ public class EnemyRocketScript : MonoBehaviour
 	private IEnumerator explodeRoutine ()
 	{
 		StopCoroutine ("followFireRoutine");
+		StopCoroutine ("straightFireRoutine");
 		meshRenderer.enabled = false;
 		blast.gameObject.SetActive(true);
 		blast.Play ();

@@ -451,6 +451,7 @@ public class EnemyScript : MonoBehaviour
         else
         {
             StopCoroutine("moveToTargetSimple");
+            StopCoroutine("planeStraightRoutine");
         }
     }
 

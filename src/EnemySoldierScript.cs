@@ -71,11 +71,13 @@ public class EnemySoldierScript : EnemyScript
     }
 
     /// <summary>
-    /// The animation and sounds stop before base plays the death sound, so the footsteps and shots
-    /// do not overlap it.
+    /// The fire poses, animation and sounds stop before base plays the death sound, so the
+    /// footsteps and shots do not overlap it.
     /// </summary>
     public override void playDeathAnimation()
     {
+        StopCoroutine("Fire");
+        StopCoroutine("IDle");
         anim.setAnimState(2);
         arrow.SetActive(false);
         Methods.stopSound(stepsSound);

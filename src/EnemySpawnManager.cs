@@ -357,12 +357,12 @@ public class EnemySpawnManager : MonoBehaviour {
                 enemyList.Add(commando);
                 break;            
             case 5:
-                EnemyTankScript tank = ObjectPool.Spawn<EnemyTankScript>(tankPrefab, getFixedTankSpawnPoint());
+                EnemyTankScript tank = ObjectPool.Spawn<EnemyTankScript>(tankPrefab, pPos);
                 tank.onTankSpawn(levelManagerScript.getEnemyHealth(5), 20f);
                 enemyList.Add(tank);
                 break;
             case 4:
-                EnemyCopterScript copter = ObjectPool.Spawn<EnemyCopterScript>(helicopterPrefab, getFixedCopterSpawnPoint());
+                EnemyCopterScript copter = ObjectPool.Spawn<EnemyCopterScript>(helicopterPrefab, pPos);
                 copter.onCopterSpawn(levelManagerScript.getEnemyHealth(4), COMMON_SPAWN_POINT);
                 enemyList.Add(copter);
                 break;            

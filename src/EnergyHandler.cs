@@ -100,6 +100,7 @@ public class EnergyHandler : MonoBehaviour
     {
         currentEnergy = MAX_ENERGY;
         PreferenceManager.setEnergy(currentEnergy);
+        saveTime();
 
     }
 
@@ -113,6 +114,7 @@ public class EnergyHandler : MonoBehaviour
         // Energy is not clamped at zero, so callers should check isEnergyAvailable first.
         currentEnergy -= ENERGY_PER_LEVEL;
         PreferenceManager.setEnergy(currentEnergy);
+        saveTime();
 
     }
 

@@ -40,11 +40,16 @@ public class LaserMissile : MonoBehaviour {
 		meshRenderer.enabled = true;
 		setValueDetails ();
 		target = getTarget ();
-		// Only an active target starts the homing routine.
+		// Only an active target starts the homing routine; with none the missile explodes at once,
+		// as it does in flight when no target remains.
 		if (target != null && target.activeSelf) 
 		{
 			enemyScript = target.GetComponent<EnemyScript> ();
 			StartCoroutine ("fireRoutine");
+		}
+		else
+		{
+			explode ();
 		}
 	}
 

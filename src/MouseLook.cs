@@ -477,6 +477,7 @@ public class MouseLook : MonoBehaviour
 	{
 		this.CurrentGun = PreferenceManager.getSelectedGun();
 		this.fireMaterialId = 1;
+		this.minimumY = -60f;
 		int currentGun = this.CurrentGun;
 		switch (currentGun)
 		{

@@ -474,11 +474,11 @@ public class StoreScript : MonoBehaviour
 					PreferenceManager.getLevelNumber().ToString(),
 					":Store:UpgradePlayer:Upgrade:LaserPower"
 				}));
-				PreferenceManager.upgradeLaserLevel(20);
+				PreferenceManager.upgradeLaserLevel(1);
 				PreferenceManager.decrementPlayerCoins(this.reqValue);
 				this.setPriceAndImage(true, this.getLaserCost());
 				this.updateCashCoin();
-				this.setCurrentAndNext(PreferenceManager.getLaserLevel(), 20);
+				this.setCurrentAndNext(PreferenceManager.getLaserLevel(), 1);
 			}
 			else
 			{
@@ -1195,8 +1195,7 @@ public class StoreScript : MonoBehaviour
 
 	public int getLaserCost()
 	{
-		// Same curve with a base of 13. Laser upgrades add 20 per purchase, so the level climbs
-		// past 12 quickly and the step of 4 soon applies.
+		// Same curve with a base of 13. Example: at level 1 the cost is 13 + 1*2 = 15.
 		return 13 + PreferenceManager.getLaserLevel() * this.getPowerCoinStep(PreferenceManager.getLaserLevel());
 	}
 

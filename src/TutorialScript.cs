@@ -280,9 +280,8 @@ public class TutorialScript : MonoBehaviour
         bg.SetActive(true);
         hud.OnPausePressed();
         refillDialog.SetActive(true);
-        // The power-up button is enabled here and again in the Continue handler, so it is already
-        // live behind the open dialog.
-        enableCollider(btnPowerUp, true);
+        // The power-up button stays off behind the open dialog; the Continue handler enables it.
+        enableCollider(btnPowerUp, false);
     }
     public void OnRefillContinuePressed()
     {

@@ -242,6 +242,35 @@ namespace Tests
         }
 
         [Fact]
+        public void AKilledUnitKeepsItsDeathPoseAndAKilledPlaneNeitherFliesOnNorFires()
+        {
+            PlayerScript player = Begin(2);
+            Do("press TotalUnits onYes");
+            // A soldier killed 2.5 s after it opened fire keeps its death pose (state 2).
+            EnemySoldierScript soldier = null;
+            for (int i = 0; i < 200 && soldier == null; i++)
+            {
+                Do("wait 0.1");
+                soldier = Enemies().OfType<EnemySoldierScript>().FirstOrDefault(e => e.anim.GetComponent<Animator>().GetInteger("State") == 1);
+            }
+            Do("wait 2.5");
+            soldier.setDamage(1000f);
+            Do("wait 1.9");
+            Assert.Equal(2, soldier.anim.GetComponent<Animator>().GetInteger("State"));
+
+            // A plane killed 70 units out stays where it fell instead of flying into range and firing.
+            EnemyPlaneScript plane = ObjectPool.Spawn(Active("Stage1Spawner").GetComponent<EnemySpawnManager>().enemyPlanePrefab,
+                player.transform.position + new Vector3(0f, 20f, 70f));
+            plane.onPlaneSpawn(50f, 0f);
+            Vector3 fell = plane.transform.position;
+            plane.setDamage(1000f);
+            Do("wait 1.9");
+            Assert.Equal(fell.z, plane.transform.position.z, 1);
+            Assert.Null(Active("NewUnit"));
+            NoExceptions();
+        }
+
+        [Fact]
         public void PowersSpendPowerOnlyWhenThereIsEnoughAndRefillsCostAGem()
         {
             PlayerScript player = Begin(2);

@@ -224,6 +224,13 @@ namespace Tests
             Do("wait 0.8");
             Assert.Equal(at[1], bar.transform.localPosition);
             Assert.False(bar.gameObject.activeSelf);
+            // A new move replaces a delayed one still pending.
+            bar.gameObject.SetActive(true);
+            bar.MoveToPostion(0, true, 0.5f);
+            bar.MoveToPostion(1, false, 0f);
+            Do("wait 1.5");
+            Assert.Equal(at[1], bar.transform.localPosition);
+            Assert.True(bar.gameObject.activeSelf);
             NoExceptions();
         }
 
@@ -258,9 +265,12 @@ namespace Tests
             Assert.True(Vector3.Distance(Active("gun").transform.position, shot.position) < 1f);
             Assert.Equal(turret.eulerAngles.y, shot.eulerAngles.y, 1);
 
+            // A cannon's first shot waits its start delay (1 s).
             Do("wait 3", "press Cannon setFire CannonMuzzle", "wait 0.5");
+            Assert.Empty(All("Bullet(Clone)"));
+            Do("wait 1");
             shot = All("Bullet(Clone)").Single().transform;
-            Assert.True(Vector3.Distance(new Vector3(-20f, 1f, 6.7f), shot.position) < 0.05f);
+            Assert.True(Vector3.Distance(new Vector3(-20f, 1f, 6.5f), shot.position) < 0.05f);
             Do("press HomingCannon setFire HomingCannonMuzzle", "wait 4", "press HomingCannon stopCPUFire");
             Assert.True(Active("Hud").GetComponent<HudScript>().HealthBar.transform.localScale.y < 1f);
             NoExceptions();

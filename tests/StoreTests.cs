@@ -81,6 +81,9 @@ namespace Tests
             Do("press Store OnMineBomb", "press Store OnUpdate", "wait 1");
             Assert.Equal(1, PreferenceManager.getMinesLevel());
             Assert.Equal(1, PreferenceManager.getPlayerCoins());
+            PreferenceManager.incrementPlayerCoins(15);
+            Do("press Store OnLaserMissile", "press Store OnUpdate");
+            Assert.Equal((2, "3", "17"), (PreferenceManager.getLaserLevel(), Text("Next"), Text("txtPrice")));
             Assert.Equal(Vector3.zero, Active("SpecialPowerSection").transform.localPosition);
 
             Do("press Store OnPrevious", "press Store OnPrevious", "wait 1");
@@ -194,11 +197,17 @@ namespace Tests
             Assert.Equal(10, PreferenceManager.getPlayerCoins());
             Assert.Equal(1f, EnergyHandler.Instance.getEnergyInPercent());
             GameObject bar = Active("TopBar").GetComponent<TopBarScript>().energyBar;
+            // A minute on the clock since energy was last saved, all of it at full energy.
+            PlayerPrefs.SetString("sysString", DateTime.Now.AddSeconds(-60).ToBinary().ToString());
             Do("press Store OnBack", "wait 2");
             Assert.Null(Active("Store"));
             Assert.NotNull(Active("Stage1Spawner"));
             Assert.Equal(90f, PreferenceManager.getEnergy());
             Assert.Equal(0.9f, bar.transform.localScale.x, 3);
+            // The spent energy is saved with its time, so the menu credits that minute no more.
+            Do("wait 1", "press TotalUnits onYes", "press Hud onBackPause", "press Hud onPauseYes", "wait 0.5");
+            Assert.NotNull(Active("Menu"));
+            Assert.InRange(PreferenceManager.getEnergy(), 90f, 90.1f);
             NoExceptions();
         }
 

@@ -56,6 +56,11 @@ namespace UnityEngine
             Engine.StopCoroutines(this, co => co.m_Name == methodName);
         }
 
+        public void StopAllCoroutines()
+        {
+            Engine.StopCoroutines(this, co => true);
+        }
+
         public void Invoke(string methodName, float time)
         {
             Engine.AddInvoke(this, methodName, time);
