@@ -64,6 +64,8 @@ public class EnemyCommandoScript : EnemyScript
         Constants.killBonus += Methods.getRandomNumber(8, 12);
         Constants.kill_count_rocket++;
         GA.API.Design.NewEvent("Level" + PreferenceManager.getLevelNumber() + ":RocketSoldierKilled" + Constants.kill_count_rocket);
+        StopCoroutine("Fire");
+        StopCoroutine("IDle");
         anim.setAnimState(2);
         Methods.stopSound(stepsSound);
     }
