@@ -98,7 +98,7 @@ public class StoreScript : MonoBehaviour
 
 	public MainMenu menuScript;
 
-	private int c;
+	private int nextPressCount;
 
 	private bool canSwitch;
 
@@ -269,18 +269,17 @@ public class StoreScript : MonoBehaviour
 	{
 		// Refilling energy costs a flat 10 gems. If the player has too few, the shortfall, 10
 		// minus their gems, is sent to the gem shop.
-		if (PreferenceManager.getPlayerCoins() >= 10)
+		if (PreferenceManager.getPlayerCoins() >= Constants.REFILL_COST_GEM)
 		{
 			EnergyHandler.Instance.fillFullEnergy();
-			PreferenceManager.decrementPlayerCoins(10);
+			PreferenceManager.decrementPlayerCoins(Constants.REFILL_COST_GEM);
 			this.UpdateEnergy();
 			this.updateCashCoin();
 		}
 		else
 		{
 			Constants.CashSelected = false;
-			int gemsNeeded = 10 - PreferenceManager.getPlayerCoins();
-			this.topBar.showGemsDirect(gemsNeeded);
+			this.topBar.showGemsDirect(Constants.REFILL_COST_GEM - PreferenceManager.getPlayerCoins());
 		}
 		this.EnergyWarningDialog.SetActive(false);
 	}
@@ -332,13 +331,13 @@ public class StoreScript : MonoBehaviour
 			this.reqValue = this.getAirstrikeCost();
 			if (PreferenceManager.getPlayerCoins() >= this.reqValue)
 			{
-				PreferenceManager.upgradeAirStrikeLevel(1);
+				PreferenceManager.upgradeAirStrikeLevel(SC.SPECIAL_POWER_STEP);
 				PreferenceManager.decrementPlayerCoins(this.reqValue);
 				// The price is read again after the upgrade, so the panel shows what the next
 				// level will cost.
 				this.setPriceAndImage(true, this.getAirstrikeCost());
 				this.updateCashCoin();
-				this.setCurrentAndNext(PreferenceManager.getAirStrikeLevel(), 1);
+				this.setCurrentAndNext(PreferenceManager.getAirStrikeLevel(), SC.SPECIAL_POWER_STEP);
 				// During the tutorial the airstrike upgrade moves the tutorial forward instead of
 				// logging analytics.
 				if (!PreferenceManager.getStoreTutorialShown())
@@ -361,8 +360,7 @@ public class StoreScript : MonoBehaviour
 			else
 			{
 				Constants.CashSelected = false;
-				int gemsNeeded = this.reqValue - PreferenceManager.getPlayerCoins();
-				this.topBar.showGemsDirect(gemsNeeded);
+				this.topBar.showGemsDirect(this.reqValue - PreferenceManager.getPlayerCoins());
 			}
 		}
 		else if (this.SelectedValue == 3)
@@ -370,11 +368,11 @@ public class StoreScript : MonoBehaviour
 			this.reqValue = this.getInvulCost();
 			if (PreferenceManager.getPlayerCoins() >= this.reqValue)
 			{
-				PreferenceManager.upgradeInvisiabilityLevel(1);
+				PreferenceManager.upgradeInvisiabilityLevel(SC.SPECIAL_POWER_STEP);
 				PreferenceManager.decrementPlayerCoins(this.reqValue);
 				this.setPriceAndImage(true, this.getInvulCost());
 				this.updateCashCoin();
-				this.setCurrentAndNext(PreferenceManager.getInvisiabilityLevel(), 1);
+				this.setCurrentAndNext(PreferenceManager.getInvisiabilityLevel(), SC.SPECIAL_POWER_STEP);
 				GA.API.Design.NewEvent(string.Concat(new object[]
 				{
 					"Level",
@@ -385,8 +383,7 @@ public class StoreScript : MonoBehaviour
 			else
 			{
 				Constants.CashSelected = false;
-				int gemsNeeded2 = this.reqValue - PreferenceManager.getPlayerCoins();
-				this.topBar.showGemsDirect(gemsNeeded2);
+				this.topBar.showGemsDirect(this.reqValue - PreferenceManager.getPlayerCoins());
 			}
 		}
 		else if (this.SelectedValue == 4)
@@ -400,17 +397,16 @@ public class StoreScript : MonoBehaviour
 					PreferenceManager.getLevelNumber().ToString(),
 					":Store:UpgradePlayer:Upgrade:Mines"
 				}));
-				PreferenceManager.upgradeMinesLevel(1);
+				PreferenceManager.upgradeMinesLevel(SC.SPECIAL_POWER_STEP);
 				PreferenceManager.decrementPlayerCoins(this.reqValue);
 				this.setPriceAndImage(true, this.getMineCost());
 				this.updateCashCoin();
-				this.setCurrentAndNext(PreferenceManager.getMinesLevel(), 1);
+				this.setCurrentAndNext(PreferenceManager.getMinesLevel(), SC.SPECIAL_POWER_STEP);
 			}
 			else
 			{
 				Constants.CashSelected = false;
-				int gemsNeeded3 = this.reqValue - PreferenceManager.getPlayerCoins();
-				this.topBar.showGemsDirect(gemsNeeded3);
+				this.topBar.showGemsDirect(this.reqValue - PreferenceManager.getPlayerCoins());
 			}
 		}
 		else if (this.SelectedValue == 5)
@@ -426,17 +422,16 @@ public class StoreScript : MonoBehaviour
 					PreferenceManager.getLevelNumber().ToString(),
 					":Store:UpgradePlayer:Upgrade:Health"
 				}));
-				PreferenceManager.UpdatePlayerHealth(10);
+				PreferenceManager.UpdatePlayerHealth(SC.HEALTH_STEP);
 				PreferenceManager.decrementPlayerCash(this.reqValue);
 				this.setPriceAndImage(false, this.getHealthCost());
 				this.updateCashCoin();
-				this.setCurrentAndNext(PreferenceManager.getPlayeHealth(), 10);
+				this.setCurrentAndNext(PreferenceManager.getPlayeHealth(), SC.HEALTH_STEP);
 			}
 			else
 			{
 				Constants.CashSelected = true;
-				int cashNeeded = this.reqValue - PreferenceManager.getPlayerCash();
-				this.topBar.showCashDirect(cashNeeded);
+				this.topBar.showCashDirect(this.reqValue - PreferenceManager.getPlayerCash());
 			}
 		}
 		else if (this.SelectedValue == 6)
@@ -450,17 +445,16 @@ public class StoreScript : MonoBehaviour
 					PreferenceManager.getLevelNumber().ToString(),
 					":Store:UpgradePlayer:Upgrade:PowerCapacity"
 				}));
-				PreferenceManager.UpdatePlayerPower(20);
+				PreferenceManager.UpdatePlayerPower(SC.POWER_STEP);
 				PreferenceManager.decrementPlayerCoins(this.reqValue);
 				this.setPriceAndImage(true, this.getPowerCost());
 				this.updateCashCoin();
-				this.setCurrentAndNext(PreferenceManager.getPlayePower(), 20);
+				this.setCurrentAndNext(PreferenceManager.getPlayePower(), SC.POWER_STEP);
 			}
 			else
 			{
 				Constants.CashSelected = false;
-				int gemsNeeded4 = this.reqValue - PreferenceManager.getPlayerCoins();
-				this.topBar.showGemsDirect(gemsNeeded4);
+				this.topBar.showGemsDirect(this.reqValue - PreferenceManager.getPlayerCoins());
 			}
 		}
 		else if (this.SelectedValue == 7)
@@ -474,17 +468,16 @@ public class StoreScript : MonoBehaviour
 					PreferenceManager.getLevelNumber().ToString(),
 					":Store:UpgradePlayer:Upgrade:LaserPower"
 				}));
-				PreferenceManager.upgradeLaserLevel(1);
+				PreferenceManager.upgradeLaserLevel(SC.SPECIAL_POWER_STEP);
 				PreferenceManager.decrementPlayerCoins(this.reqValue);
 				this.setPriceAndImage(true, this.getLaserCost());
 				this.updateCashCoin();
-				this.setCurrentAndNext(PreferenceManager.getLaserLevel(), 1);
+				this.setCurrentAndNext(PreferenceManager.getLaserLevel(), SC.SPECIAL_POWER_STEP);
 			}
 			else
 			{
 				Constants.CashSelected = false;
-				int gemsNeeded5 = this.reqValue - PreferenceManager.getPlayerCoins();
-				this.topBar.showGemsDirect(gemsNeeded5);
+				this.topBar.showGemsDirect(this.reqValue - PreferenceManager.getPlayerCoins());
 			}
 		}
 		// Gun 1 needs no unlock check, and the shown code never locks it. The other guns are
@@ -518,8 +511,7 @@ public class StoreScript : MonoBehaviour
 				else
 				{
 					Constants.CashSelected = true;
-					int cashNeeded2 = upgradeCost - PreferenceManager.getPlayerCash();
-					this.topBar.showCashDirect(cashNeeded2);
+					this.topBar.showCashDirect(upgradeCost - PreferenceManager.getPlayerCash());
 				}
 			}
 			else if (this.SelectedGun == 2)
@@ -545,8 +537,7 @@ public class StoreScript : MonoBehaviour
 					else
 					{
 						Constants.CashSelected = true;
-						int cashNeeded3 = upgradeCost - PreferenceManager.getPlayerCash();
-						this.topBar.showCashDirect(cashNeeded3);
+						this.topBar.showCashDirect(upgradeCost - PreferenceManager.getPlayerCash());
 					}
 				}
 			}
@@ -573,8 +564,7 @@ public class StoreScript : MonoBehaviour
 					else
 					{
 						Constants.CashSelected = true;
-						int cashNeeded4 = upgradeCost - PreferenceManager.getPlayerCash();
-						this.topBar.showCashDirect(cashNeeded4);
+						this.topBar.showCashDirect(upgradeCost - PreferenceManager.getPlayerCash());
 					}
 				}
 			}
@@ -596,8 +586,7 @@ public class StoreScript : MonoBehaviour
 					else
 					{
 						Constants.CashSelected = true;
-						int cashNeeded5 = upgradeCost - PreferenceManager.getPlayerCash();
-						this.topBar.showCashDirect(cashNeeded5);
+						this.topBar.showCashDirect(upgradeCost - PreferenceManager.getPlayerCash());
 					}
 				}
 			}
@@ -619,8 +608,7 @@ public class StoreScript : MonoBehaviour
 					else
 					{
 						Constants.CashSelected = true;
-						int cashNeeded6 = upgradeCost - PreferenceManager.getPlayerCash();
-						this.topBar.showCashDirect(cashNeeded6);
+						this.topBar.showCashDirect(upgradeCost - PreferenceManager.getPlayerCash());
 					}
 				}
 			}
@@ -642,8 +630,7 @@ public class StoreScript : MonoBehaviour
 					else
 					{
 						Constants.CashSelected = true;
-						int cashNeeded7 = upgradeCost - PreferenceManager.getPlayerCash();
-						this.topBar.showCashDirect(cashNeeded7);
+						this.topBar.showCashDirect(upgradeCost - PreferenceManager.getPlayerCash());
 					}
 				}
 			}
@@ -665,8 +652,7 @@ public class StoreScript : MonoBehaviour
 					else
 					{
 						Constants.CashSelected = true;
-						int cashNeeded8 = upgradeCost - PreferenceManager.getPlayerCash();
-						this.topBar.showCashDirect(cashNeeded8);
+						this.topBar.showCashDirect(upgradeCost - PreferenceManager.getPlayerCash());
 					}
 				}
 			}
@@ -688,8 +674,7 @@ public class StoreScript : MonoBehaviour
 					else
 					{
 						Constants.CashSelected = true;
-						int cashNeeded9 = upgradeCost - PreferenceManager.getPlayerCash();
-						this.topBar.showCashDirect(cashNeeded9);
+						this.topBar.showCashDirect(upgradeCost - PreferenceManager.getPlayerCash());
 					}
 				}
 			}
@@ -732,8 +717,7 @@ public class StoreScript : MonoBehaviour
 			else
 			{
 				Constants.CashSelected = false;
-				int gemsNeeded = STATCONSTANTS.gunCoinPrice[this.SelectedGun - 1] - PreferenceManager.getPlayerCoins();
-				this.topBar.showGemsDirect(gemsNeeded);
+				this.topBar.showGemsDirect(STATCONSTANTS.gunCoinPrice[this.SelectedGun - 1] - PreferenceManager.getPlayerCoins());
 			}
 		}
 	}
@@ -747,8 +731,8 @@ public class StoreScript : MonoBehaviour
 		if (!PreferenceManager.getStoreTutorialShown())
 		{
 			// During the tutorial only the second Next press fires OnNextPressed.
-			this.c++;
-			if (this.c == 2 && StoreScript.OnNextPressed != null)
+			this.nextPressCount++;
+			if (this.nextPressCount == 2 && StoreScript.OnNextPressed != null)
 			{
 				StoreScript.OnNextPressed();
 			}
@@ -1050,7 +1034,7 @@ public class StoreScript : MonoBehaviour
 		this.setTitleAndDetail("AIRSTRIKE", string.Empty);
 		this.UpdateBtn.gameObject.SetActive(true);
 		this.btnBuy.SetActive(false);
-		this.setCurrentAndNext(PreferenceManager.getAirStrikeLevel(), 1);
+		this.setCurrentAndNext(PreferenceManager.getAirStrikeLevel(), SC.SPECIAL_POWER_STEP);
 		this.SelectedValue = 2;
 		if (!PreferenceManager.getStoreTutorialShown() && StoreScript.OnAirstrikePressed != null)
 		{
@@ -1064,7 +1048,7 @@ public class StoreScript : MonoBehaviour
 		this.setTitleAndDetail("INVULNERABILITY", "Enemy hit has no\neffect");
 		this.UpdateBtn.gameObject.SetActive(true);
 		this.btnBuy.SetActive(false);
-		this.setCurrentAndNext(PreferenceManager.getInvisiabilityLevel(), 1);
+		this.setCurrentAndNext(PreferenceManager.getInvisiabilityLevel(), SC.SPECIAL_POWER_STEP);
 		this.SelectedValue = 3;
 	}
 
@@ -1074,7 +1058,7 @@ public class StoreScript : MonoBehaviour
 		this.setTitleAndDetail("MINES", string.Empty);
 		this.UpdateBtn.gameObject.SetActive(true);
 		this.btnBuy.SetActive(false);
-		this.setCurrentAndNext(PreferenceManager.getMinesLevel(), 1);
+		this.setCurrentAndNext(PreferenceManager.getMinesLevel(), SC.SPECIAL_POWER_STEP);
 		this.SelectedValue = 4;
 	}
 
@@ -1084,7 +1068,7 @@ public class StoreScript : MonoBehaviour
 		this.setTitleAndDetail("LASER MISSILE", string.Empty);
 		this.UpdateBtn.gameObject.SetActive(true);
 		this.btnBuy.SetActive(false);
-		this.setCurrentAndNext(PreferenceManager.getLaserLevel(), 1);
+		this.setCurrentAndNext(PreferenceManager.getLaserLevel(), SC.SPECIAL_POWER_STEP);
 		this.SelectedValue = 7;
 	}
 
@@ -1094,7 +1078,7 @@ public class StoreScript : MonoBehaviour
 		this.setTitleAndDetail("Player Health", "Increase in-game player\nhealth");
 		this.UpdateBtn.gameObject.SetActive(true);
 		this.btnBuy.SetActive(false);
-		this.setCurrentAndNext(PreferenceManager.getPlayeHealth(), 10);
+		this.setCurrentAndNext(PreferenceManager.getPlayeHealth(), SC.HEALTH_STEP);
 		this.SelectedValue = 5;
 	}
 
@@ -1104,7 +1088,7 @@ public class StoreScript : MonoBehaviour
 		this.setTitleAndDetail("Power Capacity", "Increase in-game power\ncapacity");
 		this.UpdateBtn.gameObject.SetActive(true);
 		this.btnBuy.SetActive(false);
-		this.setCurrentAndNext(PreferenceManager.getPlayePower(), 20);
+		this.setCurrentAndNext(PreferenceManager.getPlayePower(), SC.POWER_STEP);
 		this.SelectedValue = 6;
 	}
 
@@ -1169,40 +1153,40 @@ public class StoreScript : MonoBehaviour
 		// Health starts at 100 and each purchase adds 10, so the price rises by 50 per purchase.
 		// Example: at health 130 the cost is 50 + 3*50 = 200 cash. Integer division rounds values
 		// between steps down.
-		return 50 + (PreferenceManager.getPlayeHealth() - 100) / 10 * 50;
+		return SC.HEALTH_BASE_COST + (PreferenceManager.getPlayeHealth() - SC.INITIAL_HEALTH) / SC.HEALTH_STEP * SC.HEALTH_STEP_COST;
 	}
 
 	public int getPowerCost()
 	{
 		// Power starts at 100 and each purchase adds 20, so the price rises by 10 gems per
 		// purchase. Example: at power 160 the cost is 10 + 3*10 = 40 gems.
-		return 10 + (PreferenceManager.getPlayePower() - 100) / 20 * 10;
+		return SC.POWER_BASE_COST + (PreferenceManager.getPlayePower() - SC.INITIAL_POWER) / SC.POWER_STEP * SC.POWER_STEP_COST;
 	}
 
 	public int getAirstrikeCost()
 	{
 		// The price grows with the level times a step that gets bigger at higher levels. Example:
 		// at level 5 the cost is 7 + 5*2 = 17, and at level 6 it is 7 + 6*3 = 25.
-		return 7 + PreferenceManager.getAirStrikeLevel() * this.getPowerCoinStep(PreferenceManager.getAirStrikeLevel());
+		return SC.BASE_PRICE_AIRSTRIKE + PreferenceManager.getAirStrikeLevel() * this.getPowerCoinStep(PreferenceManager.getAirStrikeLevel());
 	}
 
 	public int getMineCost()
 	{
 		// Same curve as airstrike with a base of 9. Example: at level 12 the cost is 9 + 12*4 =
 		// 57.
-		return 9 + PreferenceManager.getMinesLevel() * this.getPowerCoinStep(PreferenceManager.getMinesLevel());
+		return SC.BASE_PRICE_MINE + PreferenceManager.getMinesLevel() * this.getPowerCoinStep(PreferenceManager.getMinesLevel());
 	}
 
 	public int getLaserCost()
 	{
 		// Same curve with a base of 13. Example: at level 1 the cost is 13 + 1*2 = 15.
-		return 13 + PreferenceManager.getLaserLevel() * this.getPowerCoinStep(PreferenceManager.getLaserLevel());
+		return SC.BASE_PRICE_LASER + PreferenceManager.getLaserLevel() * this.getPowerCoinStep(PreferenceManager.getLaserLevel());
 	}
 
 	public int getInvulCost()
 	{
 		// Same curve with a base of 11. Example: at level 0 the cost is just the base, 11.
-		return 11 + PreferenceManager.getInvisiabilityLevel() * this.getPowerCoinStep(PreferenceManager.getInvisiabilityLevel());
+		return SC.BASE_PRICE_INVUL + PreferenceManager.getInvisiabilityLevel() * this.getPowerCoinStep(PreferenceManager.getInvisiabilityLevel());
 	}
 
 	public void setTitleAndDetail(string title, string detail)
@@ -1249,22 +1233,22 @@ public class StoreScript : MonoBehaviour
 	/// </summary>
 	private int getPowerCoinStep(int powerLevel)
 	{
-		if (powerLevel >= 12)
+		if (powerLevel >= SC.P_LEVEL_3)
 		{
-			return 4;
+			return SC.PRICE_STEPPING_POWER_ADVANCED;
 		}
-		if (powerLevel >= 6)
+		if (powerLevel >= SC.P_LEVEL_2)
 		{
-			return 3;
+			return SC.PRICE_STEPPING_POWER_INTERMEDIATE;
 		}
-		return 2;
+		return SC.PRICE_STEPPING_POWER_PRIMARY;
 	}
 
 	public void checkGunsUnlocked()
 	{
 		// Locks and Selected must each hold at least 8 entries, in gun order from index 0, which
 		// is gun 1.
-		for (int i = 0; i < 8; i++)
+		for (int i = 0; i < STATCONSTANTS.TOTAL_GUNS; i++)
 		{
 			this.Locks[i].SetActive(!PreferenceManager.getIsGunUnLocked(i + 1));
 		}
@@ -1272,7 +1256,7 @@ public class StoreScript : MonoBehaviour
 
 	public void checkGunSelected()
 	{
-		for (int i = 0; i < 8; i++)
+		for (int i = 0; i < STATCONSTANTS.TOTAL_GUNS; i++)
 		{
 			if (PreferenceManager.getSelectedGun() == i + 1)
 			{
@@ -1297,8 +1281,8 @@ public class StoreScript : MonoBehaviour
 		// example, a gun 4 above its base, with a step of 2.5 and a base price of 100, costs 100 +
 		// (int)(4*2.5) = 110. The id must be 1 to 8; any other id indexes outside the tables or
 		// gets -1 from getAirgunRate.
-		int num = this.getAirgunRate(id) - (int)STATCONSTANTS.GunBaseRate[id - 1];
-		return (int)STATCONSTANTS.GunRateBasePrice[id - 1] + (int)((float)num * STATCONSTANTS.GunRatePriceStep[id - 1]);
+		int rateAboveBase = this.getAirgunRate(id) - (int)STATCONSTANTS.GunBaseRate[id - 1];
+		return (int)STATCONSTANTS.GunRateBasePrice[id - 1] + (int)(rateAboveBase * STATCONSTANTS.GunRatePriceStep[id - 1]);
 	}
 
 	public int getAirgunRate(int id)
