@@ -113,7 +113,7 @@ public class AsLevelManager
 	}
 
 
-	public bool isLastShark(){
+	public bool isLastEnemy(){
 
 		return spawnIdCounter == enemySpawnId.Length;
 	}
@@ -195,41 +195,41 @@ public class AsLevelManager
 			// only the kinds set here.
 			if(currentLevel==1){		
 
-				individualEnemyCount[0]=7;
+				individualEnemyCount[LMC.SOLDIER]=7;
 				
-				totalEnemies = individualEnemyCount[0];
+				totalEnemies = individualEnemyCount[LMC.SOLDIER];
 
 			}else if(currentLevel==2){
 
-				individualEnemyCount[0]=6;
+				individualEnemyCount[LMC.SOLDIER]=6;
 				
-				totalEnemies = individualEnemyCount[0];
+				totalEnemies = individualEnemyCount[LMC.SOLDIER];
 
 			}else if(currentLevel==3){
 				
-				individualEnemyCount[0]=6;
+				individualEnemyCount[LMC.SOLDIER]=6;
 				
-				individualEnemyCount[1]=2;
+				individualEnemyCount[LMC.ROCKET]=2;
 				
-				totalEnemies = individualEnemyCount[0]+individualEnemyCount[1] ;
+				totalEnemies = individualEnemyCount[LMC.SOLDIER]+individualEnemyCount[LMC.ROCKET] ;
 				
 			}else if(currentLevel==4){
 				
-				individualEnemyCount[0]=6;
+				individualEnemyCount[LMC.SOLDIER]=6;
 				
-				individualEnemyCount[1]=4;
+				individualEnemyCount[LMC.ROCKET]=4;
 				
-				totalEnemies = individualEnemyCount[0]+individualEnemyCount[1];
+				totalEnemies = individualEnemyCount[LMC.SOLDIER]+individualEnemyCount[LMC.ROCKET];
 				
 			}else if(currentLevel==5){
 				
-				individualEnemyCount[0]=9;
+				individualEnemyCount[LMC.SOLDIER]=9;
 				
-				individualEnemyCount[1]=6;
+				individualEnemyCount[LMC.ROCKET]=6;
 				
-				individualEnemyCount[2]=3;
+				individualEnemyCount[LMC.MG_JEEP]=3;
 				
-				totalEnemies = individualEnemyCount[0]+individualEnemyCount[1]+individualEnemyCount[2];
+				totalEnemies = individualEnemyCount[LMC.SOLDIER]+individualEnemyCount[LMC.ROCKET]+individualEnemyCount[LMC.MG_JEEP];
 				
 			}
 
@@ -254,15 +254,15 @@ public class AsLevelManager
 	/// </summary>
 	void  setLevelEnemiesDetails(){
 
-		Constants.total_count_soldier = individualEnemyCount[0] + individualEnemyCount[1];
+		Constants.total_count_soldier = individualEnemyCount[LMC.SOLDIER] + individualEnemyCount[LMC.ROCKET];
 		
-		Constants.total_count_Jeep = individualEnemyCount[2] + individualEnemyCount[3];
+		Constants.total_count_Jeep = individualEnemyCount[LMC.MG_JEEP] + individualEnemyCount[LMC.ROCKET_JEEP];
 		
-		Constants.total_count_copter = individualEnemyCount[4];
+		Constants.total_count_copter = individualEnemyCount[LMC.COPTER];
 		
-		Constants.total_count_tank =   individualEnemyCount[5];
+		Constants.total_count_tank =   individualEnemyCount[LMC.TANK];
 		
-		Constants.total_count_plane =  individualEnemyCount[6];
+		Constants.total_count_plane =  individualEnemyCount[LMC.PLANE];
 
 	}
 
@@ -309,16 +309,16 @@ public class AsLevelManager
 	/// </summary>
 	public int calculateStagebonus(float healthPercent){
 		
-		int bonus = 1;
+		int bonus = STATCONSTANTS.BONUS_LEVEL_COMPLETION;
 		
 		
 		// Full health bonus (Coins)
 		if(healthPercent>= 70)
-			bonus+=1;
+			bonus+=STATCONSTANTS.BONUS_GOOD_HEALTH;
 		
 		// Boss bonus (Coins)
 		if(IsBossLevel())
-			bonus+=2;
+			bonus+=STATCONSTANTS.BONUS_BOSS_LEVEL;
 		
 		
 		return bonus;
@@ -331,7 +331,7 @@ public class AsLevelManager
 		// Scales the kill cash by a random ratio of roughly 0.5 to 0.7. For example, 10 soldiers
 		// and 1 copter give 100 + 60 = 160, and at a ratio of 0.6 that is 96. Boss levels then add
 		// the boss health as cash.
-		float bonusRatio = Methods.getRandomNumber(500, 700) / 1000f;
+		float bonusRatio = Methods.getRandomNumber(STATCONSTANTS.MIN_LIMIT, STATCONSTANTS.MAX_LIMIT) / STATCONSTANTS.DIVIDER;
 		
 		// check how much money given for each kill
 		float cashFromSoldiers = 	Constants.kill_count_soldier*10f;

@@ -61,7 +61,7 @@ public class EnemyCommandoScript : EnemyScript
     /// </summary>
     public override void playDeathAnimation()
     {
-        Constants.killBonus += Methods.getRandomNumber(8, 12);
+        Constants.killBonus += Methods.getRandomNumber(STATCONSTANTS.BONUS_COMANDER_MIN, STATCONSTANTS.BONUS_COMANDER_MAX);
         Constants.kill_count_rocket++;
         GA.API.Design.NewEvent("Level" + PreferenceManager.getLevelNumber() + ":RocketSoldierKilled" + Constants.kill_count_rocket);
         StopCoroutine("Fire");

@@ -11,7 +11,7 @@ public class EnemyCopterScript : EnemyScript
     public override void playDeathAnimation()
     {
         PlayServicesManager.UnlockAchievement("YOUR_CHOPPER_KILLED_ACHIEVEMENT_ID");
-        Constants.killBonus += Methods.getRandomNumber(21, 24);
+        Constants.killBonus += Methods.getRandomNumber(STATCONSTANTS.BONUS_COPTER_MIN, STATCONSTANTS.BONUS_COPTER_MAX);
         Constants.kill_count_copter++;
         GA.API.Design.NewEvent("Level" + PreferenceManager.getLevelNumber() + ":CopterKilled" + Constants.kill_count_copter);
 
@@ -51,7 +51,7 @@ public class EnemyCopterScript : EnemyScript
         while (true)
         {
             // Circles at 5 degrees per second around the player's vertical axis.
-            transform.RotateAround(getTarget().transform.position, Vector3.up, 5 * Time.deltaTime);
+            transform.RotateAround(getTarget().transform.position, Vector3.up, speed * Time.deltaTime);
             yield return new WaitForEndOfFrame();
         }
     }

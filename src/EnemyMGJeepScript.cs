@@ -54,7 +54,7 @@ public class EnemyMGJeepScript : EnemyScript
         Methods.playParticles(particles, true);
         model.SetActive(false);
         blastAnimObject.SetActive(true);
-        Constants.killBonus += Methods.getRandomNumber(13, 16);
+        Constants.killBonus += Methods.getRandomNumber(STATCONSTANTS.BONUS_MGJEEP_MIN, STATCONSTANTS.BONUS_MGJEEP_MAX);
         Constants.kill_count_mgJeep++;
         GA.API.Design.NewEvent("Level" + PreferenceManager.getLevelNumber() + ":MgJeepKilled" + Constants.kill_count_mgJeep);
     }

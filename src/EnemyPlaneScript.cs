@@ -46,7 +46,7 @@ public class EnemyPlaneScript : EnemyScript
         base.playDeathAnimation();
         // The wreck drifts up by 2 units over 1 s, while smoke is emitted.
         LeanTween.moveLocalY(gameObject, 2f, 1f);
-        Constants.killBonus += Methods.getRandomNumber(26, 29);
+        Constants.killBonus += Methods.getRandomNumber(STATCONSTANTS.BONUS_PLANE_MIN, STATCONSTANTS.BONUS_PLANE_MAX);
         Constants.kill_count_plane++;
         GA.API.Design.NewEvent("Level" + PreferenceManager.getLevelNumber() + ":PlaneKilled" + Constants.kill_count_plane);
         particles.emit = true;

@@ -57,7 +57,7 @@ public class EnemyRocketJeepScript : EnemyScript
         model.SetActive(false);
         Methods.playParticles(particles, true);
         blastAnimObject.SetActive(true);
-        Constants.killBonus += Methods.getRandomNumber(17, 20);
+        Constants.killBonus += Methods.getRandomNumber(STATCONSTANTS.BONUS_ROCKETJEEP_MIN, STATCONSTANTS.BONUS_ROCKETJEEP_MAX);
         Constants.kill_count_rocketjeep++;
         GA.API.Design.NewEvent("Level" + PreferenceManager.getLevelNumber() + ":RocketJeepKilled" + Constants.kill_count_rocketjeep);
 

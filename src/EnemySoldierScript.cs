@@ -84,7 +84,7 @@ public class EnemySoldierScript : EnemyScript
         fireSound.Stop();
         base.playDeathAnimation();
         HeadArea.SetActive(false);
-        Constants.killBonus += Methods.getRandomNumber(5, 7);
+        Constants.killBonus += Methods.getRandomNumber(STATCONSTANTS.BONUS_SOLDIER_MIN, STATCONSTANTS.BONUS_SOLDIER_MAX);
         Constants.kill_count_soldier++;
 
         // The analytics event is sent only when the tutorial flag is set.

@@ -146,9 +146,9 @@ public class EnemySpawnManager : MonoBehaviour {
             {
                 if (tutorialEnemyCounter < TUTORIAL_ENEMIES)
                 {
-                    spawnEnemy(0);
+                    spawnEnemy(LMC.SOLDIER);
                     // Next spawn in 3.00 to 5.50 seconds.
-                    spawnTimer = Methods.getRandomNumber(300, 550) / 100f;
+                    spawnTimer = Methods.getRandomNumber(LMC.ENEMY_INTERVAL_MIN, LMC.ENEMY_INTERVAL_MAX) / 100f;
                 }
                 tutorialEnemyCounter++;
             }
@@ -232,7 +232,7 @@ public class EnemySpawnManager : MonoBehaviour {
             {
 
                 spawnEnemy(levelManagerScript.generateEnemyId());
-                spawnTimer = Methods.getRandomNumber(300, 550) / 100f;
+                spawnTimer = Methods.getRandomNumber(LMC.ENEMY_INTERVAL_MIN, LMC.ENEMY_INTERVAL_MAX) / 100f;
                
             }
 		
@@ -286,42 +286,42 @@ public class EnemySpawnManager : MonoBehaviour {
             // The second number passed to each spawn call differs by kind, for example 10 for
             // soldiers, 11 for commandos, 20 for vehicles and 70 for copters. Kind 4 is the copter
             // and kind 5 is the tank, matching AsLevelManager's counts.
-            case 0:
+            case LMC.SOLDIER:
                 EnemySoldierScript simpleSoldier = ObjectPool.Spawn<EnemySoldierScript>(simpleSoldierPrefab, getFixedSpawnPoint());
-                simpleSoldier.onSpawn(levelManagerScript.getEnemyHealth(0),10f);
+                simpleSoldier.onSpawn(levelManagerScript.getEnemyHealth(LMC.SOLDIER),10f);
                 // The soldier gets a second onSpawn call. false means no arrow in normal waves.
                 simpleSoldier.onSpawn(false);
                 enemyList.Add(simpleSoldier);
                 break;
-            case 1:
+            case LMC.ROCKET:
                 EnemyCommandoScript commando = ObjectPool.Spawn<EnemyCommandoScript>(commandoPrefab, getFixedSpawnPoint());
-                commando.onSpawn(levelManagerScript.getEnemyHealth(1),11f);
+                commando.onSpawn(levelManagerScript.getEnemyHealth(LMC.ROCKET),11f);
                 commando.onSpawn();
                 enemyList.Add(commando);
                 break;
-            case 2:
+            case LMC.MG_JEEP:
                 EnemyMGJeepScript enemyjeep = ObjectPool.Spawn<EnemyMGJeepScript>(enemyMgJeepPrefab, getFixedTankSpawnPoint());
-                enemyjeep.onMgJeepSpawn(levelManagerScript.getEnemyHealth(2), 20f);
+                enemyjeep.onMgJeepSpawn(levelManagerScript.getEnemyHealth(LMC.MG_JEEP), 20f);
                 enemyList.Add(enemyjeep);
                 break;
-            case 3:
+            case LMC.ROCKET_JEEP:
                 EnemyRocketJeepScript rocketJeep = ObjectPool.Spawn<EnemyRocketJeepScript>(enemyRocktJeepPrefab, getFixedTankSpawnPoint());
-                rocketJeep.onRocketJeepSpawn(levelManagerScript.getEnemyHealth(3), 20f);
+                rocketJeep.onRocketJeepSpawn(levelManagerScript.getEnemyHealth(LMC.ROCKET_JEEP), 20f);
                 enemyList.Add(rocketJeep);
                 break;
-            case 5:
+            case LMC.TANK:
                 EnemyTankScript tank = ObjectPool.Spawn<EnemyTankScript>(tankPrefab, getFixedTankSpawnPoint());
-                tank.onTankSpawn(levelManagerScript.getEnemyHealth(5), 20f);
+                tank.onTankSpawn(levelManagerScript.getEnemyHealth(LMC.TANK), 20f);
                 enemyList.Add(tank);
                 break;
-            case 4:
+            case LMC.COPTER:
                 EnemyCopterScript copter = ObjectPool.Spawn<EnemyCopterScript>(helicopterPrefab, getFixedCopterSpawnPoint());
-                copter.onCopterSpawn(levelManagerScript.getEnemyHealth(4), 70f);
+                copter.onCopterSpawn(levelManagerScript.getEnemyHealth(LMC.COPTER), 70f);
                 enemyList.Add(copter);
                 break;
-            case 6:
+            case LMC.PLANE:
                 EnemyPlaneScript plane = ObjectPool.Spawn<EnemyPlaneScript>(enemyPlanePrefab, getFixedPlaneSpawnPoint());
-                plane.onPlaneSpawn(levelManagerScript.getEnemyHealth(6), COMMON_SPAWN_POINT);
+                plane.onPlaneSpawn(levelManagerScript.getEnemyHealth(LMC.PLANE), COMMON_SPAWN_POINT);
                 enemyList.Add(plane);
                 break;
             default:
@@ -342,28 +342,28 @@ public class EnemySpawnManager : MonoBehaviour {
    
         switch (pEnemyType)
         {
-            case 0:
+            case LMC.SOLDIER:
                 Debug.Log("Soldier");
                 EnemySoldierScript simpleSoldier = ObjectPool.Spawn<EnemySoldierScript>(simpleSoldierPrefab, pPos);
                 // Invulnerable is set before onSpawn runs.
                 simpleSoldier.Invulnerable = isInvul;
-                simpleSoldier.onSpawn(levelManagerScript.getEnemyHealth(0), 10f);
+                simpleSoldier.onSpawn(levelManagerScript.getEnemyHealth(LMC.SOLDIER), 10f);
                 simpleSoldier.onSpawn(pShowArrow);                
                 enemyList.Add(simpleSoldier);
                 break;
-            case 1:
+            case LMC.ROCKET:
                 EnemyCommandoScript commando = ObjectPool.Spawn<EnemyCommandoScript>(commandoPrefab, pPos);
-                commando.onSpawn(levelManagerScript.getEnemyHealth(1),15f);
+                commando.onSpawn(levelManagerScript.getEnemyHealth(LMC.ROCKET),15f);
                 enemyList.Add(commando);
                 break;            
-            case 5:
+            case LMC.TANK:
                 EnemyTankScript tank = ObjectPool.Spawn<EnemyTankScript>(tankPrefab, pPos);
-                tank.onTankSpawn(levelManagerScript.getEnemyHealth(5), 20f);
+                tank.onTankSpawn(levelManagerScript.getEnemyHealth(LMC.TANK), 20f);
                 enemyList.Add(tank);
                 break;
-            case 4:
+            case LMC.COPTER:
                 EnemyCopterScript copter = ObjectPool.Spawn<EnemyCopterScript>(helicopterPrefab, pPos);
-                copter.onCopterSpawn(levelManagerScript.getEnemyHealth(4), COMMON_SPAWN_POINT);
+                copter.onCopterSpawn(levelManagerScript.getEnemyHealth(LMC.COPTER), COMMON_SPAWN_POINT);
                 enemyList.Add(copter);
                 break;            
             default:
@@ -380,7 +380,7 @@ public class EnemySpawnManager : MonoBehaviour {
         LMC.g_enemyUnitsRemaining += 5;
         for (int i = 0; i < 5; i++)
         {
-            spawnEnemy(0);
+            spawnEnemy(LMC.SOLDIER);
         }
     }
 
@@ -491,7 +491,7 @@ public class EnemySpawnManager : MonoBehaviour {
 	int calculateStageCompletionCash(){
 		int totalCoins =  (mCoptersDestroyed + mTanksDestroyed + mSoldiersDestroyed + (int)(mPlayerHealth*1.5f));
 		if(levelManagerScript.IsBossLevel()){
-			totalCoins+= (int)levelManagerScript.getEnemyHealth(7);
+			totalCoins+= (int)levelManagerScript.getEnemyHealth(LMC.BOSS);
 		}
 		return totalCoins;
 	}

@@ -83,7 +83,7 @@ public class EnemyTankScript : EnemyScript
         tankTop.SetActive(false);
         blastAnimObject.SetActive(true);
         PlayServicesManager.UnlockAchievement("YOUR_TANK_KILLED_ACHIEVEMENT_ID");
-        Constants.killBonus += Methods.getRandomNumber(25, 28);
+        Constants.killBonus += Methods.getRandomNumber(STATCONSTANTS.BONUS_TANK_MIN, STATCONSTANTS.BONUS_TANK_MAX);
         Constants.kill_count_tank++;
         GA.API.Design.NewEvent("Level" + PreferenceManager.getLevelNumber() + ":TankKilled" + Constants.kill_count_tank);
     }

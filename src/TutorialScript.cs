@@ -91,7 +91,7 @@ public class TutorialScript : MonoBehaviour
                 FireArrow.SetActive(false);
                 // Case 1 spawns the second soldier. Case 3 spawns three at once for the airstrike
                 // step, so kills 4 to 6 come from that wave.
-                spawnManager.tutorialSpawn(1, 0, 2, true, false);
+                spawnManager.tutorialSpawn(1, LMC.SOLDIER, 2, true, false);
                 break;
             case 2:
                 AdManager.GA_GameplayTutorial_String += ":MgSoldierKilled2";
@@ -101,9 +101,9 @@ public class TutorialScript : MonoBehaviour
             case 3:
                 AdManager.GA_GameplayTutorial_String += ":MgSoldierKilled3";
                 AdManager.LogGAEvent(AdManager.GA_GameplayTutorial_String);
-                spawnManager.tutorialSpawn(1, 0, 2, false, true);
-                spawnManager.tutorialSpawn(1, 0, 3, false, true);
-                spawnManager.tutorialSpawn(1, 0, 4, false, true);
+                spawnManager.tutorialSpawn(1, LMC.SOLDIER, 2, false, true);
+                spawnManager.tutorialSpawn(1, LMC.SOLDIER, 3, false, true);
+                spawnManager.tutorialSpawn(1, LMC.SOLDIER, 4, false, true);
                 showAirstrikeDialog();
                 break;
             case 4:
@@ -180,7 +180,7 @@ public class TutorialScript : MonoBehaviour
         moveDialog.SetActive(false);
         player.controlScript.isMovementDisabled = false;
         hud.OnResumePressed();
-        spawnManager.tutorialSpawn(0.75f, 0, 2, true, false);
+        spawnManager.tutorialSpawn(0.75f, LMC.SOLDIER, 2, true, false);
         Invoke("showfireDialog", 2.5f);
     }
 
@@ -230,7 +230,7 @@ public class TutorialScript : MonoBehaviour
         moveLeftDialog.SetActive(false);
         bg.SetActive(false);
         hud.OnResumePressed();
-        spawnManager.tutorialSpawn(1, 0, 0, true, false);
+        spawnManager.tutorialSpawn(1, LMC.SOLDIER, 0, true, false);
     }
 
 
@@ -300,7 +300,7 @@ public class TutorialScript : MonoBehaviour
         AdManager.LogGAEvent(AdManager.GA_GameplayTutorial_String);
         hud.OnResumePressed();
         refillArrow.SetActive(false);
-        spawnManager.tutorialSpawn(1, 0, 2, true, false);
+        spawnManager.tutorialSpawn(1, LMC.SOLDIER, 2, true, false);
     }
 
     public void showInsctructionDialog()
