@@ -135,9 +135,8 @@ public class Constants
 	public static void reset()
 	{
 		isGameOver = false;
-		int zero = 0;
-		kill_count_plane = kill_count_rocketjeep = kill_count_mgJeep = kill_count_copter = kill_count_rocket = kill_count_soldier = kill_count_tank = zero;
-		total_count_plane = total_count_Jeep = total_count_copter =total_count_soldier = total_count_tank = zero;
+		kill_count_plane = kill_count_rocketjeep = kill_count_mgJeep = kill_count_copter = kill_count_rocket = kill_count_soldier = kill_count_tank = 0;
+		total_count_plane = total_count_Jeep = total_count_copter =total_count_soldier = total_count_tank = 0;
 		currentCash = currentCoin = 0;
 		stageBonus = killBonus = 0;
 	}
@@ -148,9 +147,7 @@ public class Constants
 	{
 		float dx = destVect.x - startVect.x;
 		float dy = destVect.y - startVect.y;
-		float ret = Mathf.Atan2(dy, dx);
-		
-		return ret;
+		return Mathf.Atan2(dy, dx);
 	}
 	
 	public static bool isLevelUp;

@@ -192,9 +192,8 @@ public class HudScript : MonoBehaviour
         {
             currentPower -= pMinesPower;
             updatePowerBar();
-            int tempLevel = PreferenceManager.getLaserLevel();
             // Damage is 100 + 5 per laser level, so level 4 gives 120.
-            Constants.LASER_DAMAGE = 100 + (tempLevel*5);
+            Constants.LASER_DAMAGE = Constants.LASER_ATTACK_BASE_DAMAGE + (PreferenceManager.getLaserLevel()*Constants.SPECIAL_POWER_DAMAGE_UPGRADE);
             
             laserMissile.fireMissile();
             Methods.playSound(minePlotSound);
@@ -215,9 +214,9 @@ public class HudScript : MonoBehaviour
     public void OnHealthBtnPressed()
     {
         // One coin restores full health, and only when the player is below max health.
-        if (PreferenceManager.getPlayerCoins() >= 1 && player.getHealth() < PreferenceManager.getPlayeHealth())
+        if (PreferenceManager.getPlayerCoins() >= STATCONSTANTS.HEALTH_REFILL_PRICE && player.getHealth() < PreferenceManager.getPlayeHealth())
         {
-            PreferenceManager.decrementPlayerCoins(1);
+            PreferenceManager.decrementPlayerCoins(STATCONSTANTS.HEALTH_REFILL_PRICE);
             //reset the plyaer health
             player.setHealth(PreferenceManager.getPlayeHealth());
             updateHealthBar(PreferenceManager.getPlayeHealth());
@@ -232,10 +231,10 @@ public class HudScript : MonoBehaviour
     public void OnPowerUpBtnPressed()
     {
         // One coin fills power to max, and only when power is not already full.
-        if (PreferenceManager.getPlayerCoins() >= 1 && currentPower < PreferenceManager.getPlayePower())
+        if (PreferenceManager.getPlayerCoins() >= STATCONSTANTS.POWER_REFILL_PRICE && currentPower < PreferenceManager.getPlayePower())
         {
             currentPower = PreferenceManager.getPlayePower();
-            PreferenceManager.decrementPlayerCoins(1);
+            PreferenceManager.decrementPlayerCoins(STATCONSTANTS.POWER_REFILL_PRICE);
             updatePowerBar();
             UpdateCoin();
             Methods.playSound(plusBtnSound);
@@ -286,12 +285,12 @@ public class HudScript : MonoBehaviour
     void updatePowerBar()
     {
         // Bar height is the fraction of max power, so 33 of 99 gives 0.33.
-        PowerBar.transform.localScale = new Vector3(1f, (float)currentPower/PreferenceManager.getPlayePower(), 1f);
+        PowerBar.transform.localScale = new Vector3(1f, currentPower/PreferenceManager.getPlayePower(), 1f);
     }
 
     public void updateHealthBar(float currentHealth) 
     {
-        HealthBar.transform.localScale = new Vector3(1f, (float)currentHealth/PreferenceManager.getPlayeHealth(), 1f);
+        HealthBar.transform.localScale = new Vector3(1f, currentHealth/PreferenceManager.getPlayeHealth(), 1f);
     }
 	
 	/// <summary>
@@ -299,45 +298,45 @@ public class HudScript : MonoBehaviour
 	/// </summary>
 	void setPowerValues()
 	{
-		if(PreferenceManager.getAirStrikeLevel() >  12)
+		if(PreferenceManager.getAirStrikeLevel() >  STATCONSTANTS.LV_POWER_ADVANCED)
 		{
-			pAirstrikePower =99;
+			pAirstrikePower =STATCONSTANTS.ADVANCED_POWER;
 		}
-		else if(PreferenceManager.getAirStrikeLevel() > 12)
+		else if(PreferenceManager.getAirStrikeLevel() > STATCONSTANTS.LV_POWER_ADVANCED)
 		{
-			pAirstrikePower =66;
+			pAirstrikePower =STATCONSTANTS.INTERMEDIATE_POWER;
 		}
 		else
 		{
-			pAirstrikePower =33;
+			pAirstrikePower =STATCONSTANTS.PRIMARY_POWER;
 		}	
 		
 		
-		if(PreferenceManager.getInvisiabilityLevel() >  12)
+		if(PreferenceManager.getInvisiabilityLevel() >  STATCONSTANTS.LV_POWER_ADVANCED)
 		{
-			pInvulPower =99;
+			pInvulPower =STATCONSTANTS.ADVANCED_POWER;
 		}
-		else if(PreferenceManager.getInvisiabilityLevel() >12)
+		else if(PreferenceManager.getInvisiabilityLevel() > STATCONSTANTS.LV_POWER_ADVANCED)
 		{
-			pInvulPower =66;
-		}
-		else
-		{
-			pInvulPower= 33;
-		}
-		
-		
-		if(PreferenceManager.getMinesLevel() > 12)
-		{
-			pMinesPower = 99;
-		}
-		else if(PreferenceManager.getMinesLevel() > 12)
-		{
-			pMinesPower = 66;
+			pInvulPower =STATCONSTANTS.INTERMEDIATE_POWER;
 		}
 		else
 		{
-			pMinesPower = 33;
+			pInvulPower= STATCONSTANTS.PRIMARY_POWER;
+		}
+		
+		
+		if(PreferenceManager.getMinesLevel() > STATCONSTANTS.LV_POWER_ADVANCED)
+		{
+			pMinesPower = STATCONSTANTS.ADVANCED_POWER;
+		}
+		else if(PreferenceManager.getMinesLevel() > STATCONSTANTS.LV_POWER_ADVANCED)
+		{
+			pMinesPower = STATCONSTANTS.INTERMEDIATE_POWER;
+		}
+		else
+		{
+			pMinesPower = STATCONSTANTS.PRIMARY_POWER;
 		}
 	}
 	

@@ -56,12 +56,12 @@ public class LaserMissile : MonoBehaviour {
 	private GameObject getTarget()
 	{
 		// Sorting by name makes the pick order the same on every call.
-		GameObject[] temp = GameObject.FindGameObjectsWithTag ("enemy").OrderBy (go => go.name).ToArray ();
-		for(int i=temp.Length,j=0;j<i;j++)
+		GameObject[] enemies = GameObject.FindGameObjectsWithTag ("enemy").OrderBy (go => go.name).ToArray ();
+		for(int i=enemies.Length,j=0;j<i;j++)
 		{
-			Debug.Log("Name:::"+temp[j].name);
+			Debug.Log("Name:::"+enemies[j].name);
 		}
-		if(temp.Length == 0)
+		if(enemies.Length == 0)
 		{
 			return null;
 		}
@@ -72,34 +72,34 @@ public class LaserMissile : MonoBehaviour {
 			// when there is one.
 			if(PreferenceManager.getGameTutorialShowin())
 			{
-				return getTargetVisible(temp);
+				return getTargetVisible(enemies);
 			}
 			else {
-				if(temp[0].GetComponent<HealthScript>().renderObject.renderer.isVisible)
+				if(enemies[0].GetComponent<HealthScript>().renderObject.renderer.isVisible)
 				{
-					return temp[0];
+					return enemies[0];
 					
 				}
 				else
 				{
 					// The second enemy is taken without a visibility check.
-					return temp.Length > 1 ? temp[1] : temp[0];
+					return enemies.Length > 1 ? enemies[1] : enemies[0];
 				}
 				
 			}
 		}
 	}
 
-	private GameObject getTargetVisible(GameObject[] temp)
+	private GameObject getTargetVisible(GameObject[] enemies)
 	{
-		for(int i=temp.Length-1;i>-1;i--)
+		for(int i=enemies.Length-1;i>-1;i--)
 		{
-			if(temp[i].GetComponent<HealthScript>().renderObject.renderer.isVisible)
+			if(enemies[i].GetComponent<HealthScript>().renderObject.renderer.isVisible)
 			{
-				return temp[i];
+				return enemies[i];
 			}
 		}
-		return temp [0];
+		return enemies [0];
 	}
 	
 	//Sets the details according to the weapon level
@@ -108,7 +108,7 @@ public class LaserMissile : MonoBehaviour {
 		mLaserLevel = PreferenceManager.getLaserLevel();
 		// Damage grows by 5 per laser level, so level 4 gives 120. It is written to a shared
 		// constant and so affects every laser shot.
-		Constants.LASER_DAMAGE = 100+(mLaserLevel * 5);
+		Constants.LASER_DAMAGE = Constants.LASER_ATTACK_BASE_DAMAGE+(mLaserLevel * Constants.SPECIAL_POWER_DAMAGE_UPGRADE);
 		Debug.Log("LASER_DAMAGE"+Constants.LASER_DAMAGE);
 	}
 

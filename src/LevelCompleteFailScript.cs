@@ -133,12 +133,12 @@ public class LevelCompleteFailScript : MonoBehaviour
         spawnManager = GameObject.FindGameObjectWithTag("SpawnManager").GetComponent<EnemySpawnManager>();
         // Stage completion cash is added only on success. Kill bonus cash is paid whether the
         // stage was won or lost.
-        int kCash = Constants.killBonus + (Constants.isGameOver ? 0 : spawnManager.getLevelManager().calculateStageCompletionCash());
+        int cashReward = Constants.killBonus + (Constants.isGameOver ? 0 : spawnManager.getLevelManager().calculateStageCompletionCash());
         // The bonus is computed from raw health before clamping, so negative health reaches
         // calculateStagebonus as it is.
         int coinsReward = spawnManager.getLevelManager().calculateStagebonus(healthLeft);
 
-        CashText.text = kCash.ToString();
+        CashText.text = cashReward.ToString();
         CoinsText.text = coinsReward.ToString();
 
         // Only the displayed health is clamped to 0. The reward above already used the unclamped
@@ -190,14 +190,13 @@ public class LevelCompleteFailScript : MonoBehaviour
         Constants.isLevelUp = STATCONSTANTS.updateXpLevel();///level up if xp is enough
 
         PreferenceManager.incrementPlayerCoins(coinsReward);
-        PreferenceManager.incrementPlayerCash(kCash);
+        PreferenceManager.incrementPlayerCash(cashReward);
 
         topBar.updateBars();
         if (Constants.isLevelUp)
         {
             levelUpScreen.SetActive(true);
-            int CLEVEL = PreferenceManager.getXpLevel();
-            txtLevelCount.text = CLEVEL.ToString();
+            txtLevelCount.text = PreferenceManager.getXpLevel().ToString();
         }
         // Called after the increments so the top bar shows the new totals.
         topBar.updateCashAndGems();

@@ -199,7 +199,7 @@ public class MouseLook : MonoBehaviour
 
 	public float frameCounter = 20f;
 
-	private float d;
+	private float shotDamage;
 
 	private EnemyScript enemy;
 
@@ -239,11 +239,11 @@ public class MouseLook : MonoBehaviour
 				{
 					this.enemy = this.hit.transform.GetComponent<EnemyScript>();
 					this.showFireEffect();
-					this.d = this.mBulletDamage + Constants.BASE_HEADSHOT_DAMAGE;
+					this.shotDamage = this.mBulletDamage + Constants.BASE_HEADSHOT_DAMAGE;
 					// The slow-motion kill shot plays only if this hit would kill, the level
 					// number is not a multiple of 5, and the enemy is more than 5 units away.
 					// Otherwise damage applies at once.
-					if (Constants.isKillShot && this.enemy.health < this.d && PreferenceManager.getLevelNumber() % 5 != 0)
+					if (Constants.isKillShot && this.enemy.health < this.shotDamage && PreferenceManager.getLevelNumber() % 5 != 0)
 					{
 						float distance = Vector3.Distance(this.enemy.gameObject.transform.position, base.transform.position);
 						if (distance > 5f)
@@ -256,8 +256,8 @@ public class MouseLook : MonoBehaviour
 						}
 						else
 						{
-							this.enemy.setDamage(this.d);
-							if (this.enemy.health < this.d && this.enemy.health > 0f && this.enemy.gameObject.name.Contains("Soldier"))
+							this.enemy.setDamage(this.shotDamage);
+							if (this.enemy.health < this.shotDamage && this.enemy.health > 0f && this.enemy.gameObject.name.Contains("Soldier"))
 							{
 								this.hud.ShowHeadShot();
 							}
@@ -269,8 +269,8 @@ public class MouseLook : MonoBehaviour
 					}
 					else
 					{
-						this.enemy.setDamage(this.d);
-						if (this.enemy.health < this.d && this.enemy.health > 0f && this.enemy.gameObject.name.Contains("Soldier"))
+						this.enemy.setDamage(this.shotDamage);
+						if (this.enemy.health < this.shotDamage && this.enemy.health > 0f && this.enemy.gameObject.name.Contains("Soldier"))
 						{
 							this.hud.ShowHeadShot();
 						}
@@ -284,8 +284,8 @@ public class MouseLook : MonoBehaviour
 				{
 					this.enemy = this.hit.transform.GetComponent<EnemyScript>();
 					this.showFireEffect();
-					this.d = this.mBulletDamage;
-					if (Constants.isKillShot && this.enemy.health < this.d && PreferenceManager.getLevelNumber() % 5 != 0)
+					this.shotDamage = this.mBulletDamage;
+					if (Constants.isKillShot && this.enemy.health < this.shotDamage && PreferenceManager.getLevelNumber() % 5 != 0)
 					{
 						float distance = Vector3.Distance(this.enemy.gameObject.transform.position, base.transform.position);
 						if (distance > 5f)
@@ -296,7 +296,7 @@ public class MouseLook : MonoBehaviour
 						}
 						else
 						{
-							this.enemy.setDamage(this.d);
+							this.enemy.setDamage(this.shotDamage);
 							if (this.enemy.gameObject.name.Contains("Soldier") && !Constants.isKillShot)
 							{
 								this.animateBloodSplat(this.hit.point);
@@ -305,7 +305,7 @@ public class MouseLook : MonoBehaviour
 					}
 					else
 					{
-						this.enemy.setDamage(this.d);
+						this.enemy.setDamage(this.shotDamage);
 						if (this.enemy.gameObject.name.Contains("Soldier") && !Constants.isKillShot)
 						{
 							this.animateBloodSplat(this.hit.point);
@@ -352,7 +352,7 @@ public class MouseLook : MonoBehaviour
 		if (this.enemy != null)
 		{
 			// Kill-shot damage is applied only here, once the bullet tween has finished.
-			this.enemy.setDamage(this.d);
+			this.enemy.setDamage(this.shotDamage);
 			if (this.enemy.gameObject.name.Contains("Soldier"))
 			{
 				this.animateBloodSplat(this.hit.point);
@@ -429,7 +429,7 @@ public class MouseLook : MonoBehaviour
 
 	private void setGunsFiringRate()
 	{
-		float airgunRate = (float)this.getAirgunRate(this.CurrentGun);
+		float airgunRate = this.getAirgunRate(this.CurrentGun);
 		// A rate r below 90 gives 1 - r/100 seconds between shots (r = 40 gives 0.6 s). Rates of
 		// 90 and above use the 0.1 s floor.
 		if (airgunRate < 90f)
@@ -478,8 +478,7 @@ public class MouseLook : MonoBehaviour
 		this.CurrentGun = PreferenceManager.getSelectedGun();
 		this.fireMaterialId = 1;
 		this.minimumY = -60f;
-		int currentGun = this.CurrentGun;
-		switch (currentGun)
+		switch (this.CurrentGun)
 		{
 		case 1:
 			this.setAllGunsFalse();

@@ -75,7 +75,7 @@ public class OneTimeScript : MonoBehaviour
 
         // The 0.25 factor must stay in step with DISCOUNT_PERCENTAGE of 75. Example: a price of
         // 1000 becomes 250, rounded down.
-        discountPrice = Mathf.FloorToInt((float)(STATCONSTANTS.gunCoinPrice[2] * (float)0.25));
+        discountPrice = Mathf.FloorToInt(STATCONSTANTS.gunCoinPrice[2] * 0.25f);
         txtDamage.text = "DAMAGE : " + STATCONSTANTS.gunAttack[2];
         txtDiscountPercent.text = DISCOUNT_PERCENTAGE + "% OFF";
         txtOriginalPrice.text = STATCONSTANTS.gunCoinPrice[2].ToString();

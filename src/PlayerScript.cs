@@ -256,11 +256,11 @@ public class PlayerScript : MonoBehaviour
 	{
 		HUDItems.SetActive(false);
 		// Firing is switched off 1 s into the 2 s slide out.
-		Invoke("dFire",1f);
+		Invoke("disableFire",1f);
 		LeanTween.moveLocalZ(guns, -2.13f, 2f);
 	}
 
-	void dFire()
+	void disableFire()
 	{
 		controlScript.disableFireControl();
 	}

@@ -45,16 +45,14 @@ public class STATCONSTANTS
 		int XpLevel = PreferenceManager.getXpLevel();
 		// The threshold grows quadratically: level 0 needs 100, level 2 needs 900. It overflows
 		// int once level + 1 passes about 4634.
-		int currMaxXp = (XpLevel + 1) * (XpLevel + 1) * XP_MULTIPLIER;
-		return currMaxXp;
+		return (XpLevel + 1) * (XpLevel + 1) * XP_MULTIPLIER;
 	}
 	
 	public static int getPrevMaxXp()
 	{
 		// Threshold of the level below: level 0 gives 0, level 3 gives 900.
 		int XpLevel = PreferenceManager.getXpLevel() - 1;
-		int currMaxXp = (XpLevel + 1) * (XpLevel + 1) * XP_MULTIPLIER;
-		return currMaxXp;
+		return (XpLevel + 1) * (XpLevel + 1) * XP_MULTIPLIER;
 	}
 	
 	public static bool updateXpLevel()

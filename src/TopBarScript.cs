@@ -352,11 +352,11 @@ public class TopBarScript : MonoBehaviour {
     {
         int xp = PreferenceManager.getPlayerXP() - STATCONSTANTS.getPrevMaxXp();
 
-        int currentXp = STATCONSTANTS.getCurrentMaxXp() - STATCONSTANTS.getPrevMaxXp();
+        int levelXp = STATCONSTANTS.getCurrentMaxXp() - STATCONSTANTS.getPrevMaxXp();
         float XPvalue = 0;
         // Zero progress skips the division and leaves the bar empty.
         if (xp != 0)
-            XPvalue = (float)xp / (float)currentXp;
+            XPvalue = (float)xp / levelXp;
 
         Vector3 xpVector = xpBar.transform.localScale;
 
