@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Stage start, enemy waves, shooting, player damage and powers (design §7, jobs 8 to 12 and 16).</summary>
+    /// <summary>Stage start, enemy waves, shooting, player damage, powers and the new-unit dialogs.</summary>
     public class GameplayTests : Play
     {
         /// <summary>A returning player (tutorials seen) starts the saved level and presses Play in the store.</summary>

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The rules the jobs rest on: level plan, enemy health, XP, store costs.</summary>
+    /// <summary>The game's rules: level plan, enemy health, XP, store costs.</summary>
     public class RulesTests : Play
     {
         [Theory]

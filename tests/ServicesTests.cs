@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Services, effects, the debug camera, the turret and the cannons (jobs 17 to 20).</summary>
+    /// <summary>Services, effects, the debug camera, the turret and the cannons.</summary>
     public class ServicesTests : Play
     {
         /// <summary>From the menu into level 1: the tutorial, or with both tutorials seen the store.</summary>
