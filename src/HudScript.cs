@@ -203,8 +203,7 @@ public class HudScript : MonoBehaviour
 	public int getTotalEnemies()
 	{
 		// Searches the scene on every call, and counts only active objects.
-		GameObject[] totalenemies = GameObject.FindGameObjectsWithTag("enemy");
-		return totalenemies.Length;	
+		return GameObject.FindGameObjectsWithTag("enemy").Length;	
 	}
 
     public void On3()
@@ -392,9 +391,9 @@ public class HudScript : MonoBehaviour
         // The count goes up before it is read, so the first shot reads 1. Unlocks happen only on
         // exact counts 1, 10, 25 and 50.
         PreferenceManager.upgradeDistanceShots(1);
-        int tempVal = PreferenceManager.getDistanceShots();
+        int distanceShots = PreferenceManager.getDistanceShots();
         
-        switch(tempVal)
+        switch(distanceShots)
         {
         case 1:
             PlayServicesManager.UnlockAchievement("ACHIEVEMENT_ID_DISTANCE_SHOT_1");
@@ -416,9 +415,9 @@ public class HudScript : MonoBehaviour
         headShot.SetActive(true);
         LeanTween.scale(headShot, new Vector3(2f, 2f, 1f) , 0.5f).setOnComplete(onHeadTextShowComplete);
         PreferenceManager.upgradeHeadShots(1);
-        int tempVal = PreferenceManager.getHeadShots();
-        Debug.Log("Head-SHOT" + tempVal);
-        switch(tempVal)
+        int headShots = PreferenceManager.getHeadShots();
+        Debug.Log("Head-SHOT" + headShots);
+        switch(headShots)
         {
         case 1:
             PlayServicesManager.UnlockAchievement("ACHIEVEMENT_ID_HEAD_SHOT_1");

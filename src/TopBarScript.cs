@@ -68,9 +68,9 @@ public class TopBarScript : MonoBehaviour {
         InAppHandler.CashPurchased -= OnCashGemsBought;
         InAppHandler.AdStatusRecieved -= AdStatus;
     }
-    void OnCashGemsBought(int c)
+    void OnCashGemsBought(int amount)
     {
-        print("Coins bought" + c);
+        print("Coins bought" + amount);
         updateCashAndGems();
     }
     void AdStatus(bool status)
